@@ -1,0 +1,80 @@
+using UnityEngine;
+
+public class explosion : MonoBehaviour
+{
+	public float Force;
+
+	public float upMod;
+
+	public float radius;
+
+	public GameObject thebigBoom;
+
+	public int hit;
+
+	public float explosionScale;
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	/// <summary>
+	/// Any body part tagged mainBody or rigidbody sets it off; every such rigidbody in range is
+	/// pushed.
+	/// </summary>
+	public virtual void OnTriggerEnter(Collider coll)
+	{
+		if (coll.tag == "mainBody" || coll.tag == "rigidbody")
+		{
+			zoomcamera.zoomCamBool = false;
+			GameObject actionManager = GameObject.Find("GameCenterBT");
+			actionManager.SendMessage("tntAchievement");
+			GameObject actionCam = GameObject.Find("CameraAction");
+			actionCam.SendMessage("Shake");
+			Vector3 explosionPosition = transform.position;
+			Collider[] colliders = Physics.OverlapSphere(explosionPosition, radius);
+			GameObject thebigBoomClone;
+			int i = 0;
+			Collider[] others = colliders;
+			for (int j = others.Length; i < j; i++)
+			{
+				if (others[i].tag == "mainBody" || others[i].tag == "rigidbody")
+				{
+					if ((bool)others[i] && (bool)others[i].GetComponent<Rigidbody>())
+					{
+						// Acceleration mode ignores mass, so light limbs and the heavy torso are
+						// thrown alike.
+						others[i].GetComponent<Rigidbody>().AddExplosionForce(Force * explosionScale, explosionPosition, radius, upMod * explosionScale, ForceMode.Acceleration);
+						// hit limits the effect, hide and screenshot to one per explosion, even
+						// when many colliders trigger together.
+						if (hit < 1)
+						{
+							hit++;
+							print("EXPLODE!!!");
+							thebigBoomClone = (GameObject)Instantiate(thebigBoom, transform.position, Quaternion.identity);
+							GetComponent<MeshRenderer>().enabled = false;
+							StartCoroutine("snapPicture");
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public virtual System.Collections.IEnumerator snapPicture()
+	{
+		// Short delay so the effect shows in the screenshot before the object is destroyed.
+		yield return new WaitForSeconds(0.02f);
+		GameObject actionCam = GameObject.Find("CameraAction_Screenshot");
+		actionCam.SendMessage("newScreen");
+		Destroy(gameObject);
+	}
+
+	public virtual void Main()
+	{
+	}
+}

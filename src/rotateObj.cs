@@ -1,0 +1,40 @@
+using Boo.Lang;
+using System;
+
+[Serializable]
+public class rotateObj : UnityEngine.MonoBehaviour
+{
+    public System.Single
+        rotateSpeed;
+
+    public virtual void Start()
+    {
+        // Loops a linear one-turn spin around world Y, one turn per rotateSpeed seconds.
+        iTween.RotateBy(this.gameObject, iTween.Hash(new System.Object[]
+            {
+                "y", 1,
+                "time", this.rotateSpeed, "looptype", iTween.LoopType.loop, "easeType",
+                iTween.EaseType.linear, "space", "world"
+            }));
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    /// <summary>
+    /// Called by SendMessage after iTween.Stop froze the island, to resume the same spin.
+    /// </summary>
+    public virtual void restartRotate()
+    {
+        iTween.RotateBy(this.gameObject, iTween.Hash(new System.Object[]
+            {
+                "y", 1, "time", this.rotateSpeed, "looptype",
+                iTween.LoopType.loop, "easeType", iTween.EaseType.linear, "space", "world"
+            }));
+    }
+
+    public void Main()
+    {
+    }
+}
