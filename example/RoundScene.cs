@@ -1,0 +1,230 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The shortest scene, built in code as Unity would load it, in which a round of the main game runs:
+/// the platform, the ragdoll prefab, the spinning island with its zones, the cameras, texts and menus
+/// that the round looks up. Art is blank: empty clips, textures and materials.
+/// </summary>
+public static class RoundScene
+{
+    public static readonly Vector3 SpawnPoint = new Vector3(0, 1.5f, 0);
+    public static readonly Vector3 IslandCentre = new Vector3(0, -6, 32);
+
+    /// <summary>Registers the scene as level 0 and loads it.</summary>
+    public static void Load()
+    {
+        EngineHost.RegisterLevel(0, Build);
+        Application.LoadLevel(0);
+    }
+
+    static GameObject Make(string name, Transform parent = null, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    static GameObject At(GameObject go, Vector3 localPosition)
+    {
+        go.transform.localPosition = localPosition;
+        return go;
+    }
+
+    static BoxCollider Box(GameObject go, Vector3 size, bool trigger = false, string tag = null)
+    {
+        var box = go.AddComponent<BoxCollider>();
+        box.size = size;
+        box.isTrigger = trigger;
+        if (tag != null) go.tag = tag;
+        return box;
+    }
+
+    static Text Label(string name, Transform canvas, string text = "")
+    {
+        var t = Make(name, canvas, typeof(RectTransform)).AddComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    static Camera CameraObject(string name, Vector3 position, bool enabled)
+    {
+        var cam = At(Make(name), position).AddComponent<Camera>();
+        cam.enabled = enabled;
+        cam.gameObject.AddComponent<AudioListener>().enabled = enabled;
+        return cam;
+    }
+
+    static Rigidbody Bone(string name, Transform parent, Vector3 localPosition, Vector3 size, float mass, string tag = "rigidbody")
+    {
+        var bone = At(Make(name, parent), localPosition);
+        Box(bone, size, tag: tag);
+        var body = bone.AddComponent<Rigidbody>();
+        body.mass = mass;
+        body.isKinematic = true;
+        body.useGravity = false;
+        return body;
+    }
+
+    /// <summary>An accessory group with one item on a kinematic body, switched off as when none is worn.</summary>
+    static void Accessories(string group, Transform parent, string item)
+    {
+        var worn = Make(item, Make(group, parent).transform);
+        worn.AddComponent<Rigidbody>().isKinematic = true;
+        Box(worn, Vector3.one * 0.2f, trigger: true);
+        worn.SetActive(false);
+    }
+
+    static GameObject Effect(string name) => EngineHost.MakePrefab(Make(name, null, typeof(ParticleSystem)));
+
+    static GameObject Ragdoll(Texture blank, Material glow)
+    {
+        var prefab = EngineHost.MakePrefab(Make("Buddy", null, typeof(Animator)));
+        var root = Make("Root_jnt", prefab.transform).transform;
+        var hips = Bone("Hips_jnt", root, Vector3.zero, new Vector3(0.5f, 0.3f, 0.3f), 20).transform;
+        var body = Bone("Body_jnt", hips, new Vector3(0, 0.4f, 0), new Vector3(0.6f, 0.5f, 0.4f), 300, "mainBody");
+        var spine = At(Make("Spine_jnt", body.transform, typeof(AudioSource)), new Vector3(0, 0.3f, 0));
+        Box(spine, new Vector3(0.4f, 0.3f, 0.3f), trigger: true, tag: "ragdoll");
+        var head = Bone("Head", At(Make("Head_jnt", spine.transform), new Vector3(0, 0.3f, 0)).transform, Vector3.zero, Vector3.one * 0.4f, 5).transform;
+        Bone("Hat_jnt", head, new Vector3(0, 0.3f, 0), Vector3.one * 0.3f, 1);
+        Accessories("Purchasable_Hats", head, "Cap");
+        foreach (var side in new[] { "Left", "Right" })
+        {
+            float x = side == "Left" ? -0.45f : 0.45f;
+            var upperArm = Bone("UpperArm_" + side + "_jnt", spine.transform, new Vector3(x, 0.1f, 0), new Vector3(0.3f, 0.15f, 0.15f), 3).transform;
+            var lowerArm = Bone("LowerArm_" + side + "_jnt", upperArm, new Vector3(x * 0.6f, 0, 0), new Vector3(0.25f, 0.12f, 0.12f), 2).transform;
+            Accessories(side + "_Hand_Acc", lowerArm, "Glove_" + side);
+            var upperLeg = Bone("UpperLeg_" + side + "_jnt", hips, new Vector3(x * 0.4f, -0.35f, 0), new Vector3(0.18f, 0.4f, 0.18f), 6).transform;
+            var lowerLeg = Bone("LowerLeg_" + side + "_jnt", upperLeg, new Vector3(0, -0.4f, 0), new Vector3(0.15f, 0.4f, 0.15f), 4).transform;
+            Accessories("Shoes_" + side, lowerLeg, "Sneaker_" + side);
+        }
+
+        var clip = new AudioClip();
+        body.gameObject.AddComponent<AudioSource>();
+        var scoring = body.gameObject.AddComponent<points>();
+        scoring.greenEmit = scoring.lYellowEmit = scoring.rYellowEmit = scoring.lRedEmit = scoring.rRedEmit = blank;
+        scoring.fgMaterial = glow;
+        scoring.singlePointSound = scoring.bullseyePointSound = scoring.cheerPointSound = clip;
+        var sounds = body.gameObject.AddComponent<bouncy>();
+        sounds.impact = Effect("ImpactEffect");
+        sounds.waterImpact = Effect("WaterSplash");
+        sounds.punchClip = sounds.waterSound = sounds.fgSound = sounds.crashSoft = sounds.crashHard = clip;
+        sounds.gruntSoft = sounds.gruntHard = sounds.gruntMedium = clip;
+        body.gameObject.AddComponent<wind>();
+        return prefab;
+    }
+
+    static GameObject Island(Material bullseye)
+    {
+        var mesh = At(Make("islandmesh"), IslandCentre);
+        Box(mesh, new Vector3(50, 2, 50), tag: "island");
+        mesh.AddComponent<MeshRenderer>().materials = new[] { bullseye };
+        mesh.AddComponent<rotateObj>().rotateSpeed = 20;
+        // Nested zones standing on the island's top: the smaller the zone, the more it adds up to.
+        foreach (var (tag, size) in new[] { ("1point", 50f), ("2point", 36f), ("3point", 22f), ("5point", 8f) })
+            Box(At(Make(tag + "Zone", mesh.transform), new Vector3(0, 3, 0)), new Vector3(size, 4, size), trigger: true, tag: tag);
+        Box(At(Make("camCollider"), IslandCentre + new Vector3(0, 0, 4)), new Vector3(70, 40, 62), trigger: true, tag: "camCollider");
+        Box(At(Make("water"), new Vector3(0, -21.5f, 30)), new Vector3(200, 1, 200), trigger: true, tag: "waterTag");
+        Box(At(Make("endGame"), new Vector3(0, -30, 30)), new Vector3(200, 2, 200), trigger: true, tag: "endGame");
+        return mesh;
+    }
+
+    static RectTransform Panel(string name, Transform canvas, Vector3 localPosition) =>
+        (RectTransform)At(Make(name, canvas, typeof(RectTransform)), localPosition).transform;
+
+    static void Build()
+    {
+        var blank = new Texture();
+        var bullseye = new Material { name = "Bullseye" };
+        var green = new Material { name = "Green" };
+        var clip = new AudioClip();
+
+        new GameObject("GameCenterBT", typeof(GameCenterStandIn));
+        new GameObject("Ads_Handler", typeof(AdsStandIn));
+        var adsTaltaren = new GameObject("Ads_Taltaren", typeof(AdsStandIn));
+        new GameObject("TimeReward");
+        var characterPrefs = new GameObject("CharacterPrefs");
+        new GameObject("Wind");
+        new GameObject("CameraAction_Screenshot");
+
+        var spawn = At(Make("SpawnPoint"), SpawnPoint);
+        var platform = At(Make("MiniPlatform"), new Vector3(0, 0.25f, 0));
+        Box(platform, new Vector3(3, 0.5f, 3));
+        var island = Island(bullseye);
+
+        var canvas = Make("Canvas", null, typeof(RectTransform), typeof(Canvas)).transform;
+        Label("throwSpeed", canvas);
+        Label("WindTxt", canvas);
+        Label("BullseyeTranslation", canvas, "BULLSEYE");
+        Label("HighScore", canvas).enabled = false;
+        Label("Credits UI", canvas);
+        Label("PointsEffectTXT", canvas).gameObject.AddComponent<AudioSource>();
+        var tutorial = Make("Tutorial", canvas, typeof(RectTransform), typeof(Image), typeof(Animator), typeof(tutorialScript));
+
+        var collect = Make("PointsCollect", null, typeof(AudioSource)).AddComponent<pointsCollect>();
+        collect.pointstxt = Label("PointsTXT", canvas, "0");
+        collect.endPointsTxt = Label("EndPointsTXT", canvas);
+        collect.levelTNTTxt = (RectTransform)Label("LevelTXT", canvas, "LEVEL").transform;
+        collect.creditsEarned = Label("CreditsEarnedTXT", canvas);
+        collect.timeUI = Label("TimeTXT", canvas);
+        collect.cupsLeftUI = Label("CupsLeftTXT", canvas);
+        collect.creditDivider = 5;
+        collect.islandMesh = island;
+        collect.islandBullseye = new[] { bullseye };
+        collect.islandGreen = new[] { green };
+        collect.kegCupSpawnPos = At(Make("KegCupSpawn"), IslandCentre + new Vector3(0, 1, 0)).transform;
+
+        CameraObject("PointCamera", new Vector3(0, 5, 20), false);
+        var fireworks = Make("ToonFireWork", null, typeof(ParticleSystem));
+        Make("Sparks", fireworks.transform, typeof(ParticleSystem));
+        foreach (var colour in new[] { "Purple", "Blue", "Green" }) Make("StarMiniWork" + colour, null, typeof(ParticleSystem));
+
+        var gameOverCanvas = Make("NewGameOverCanvas", null, typeof(RectTransform), typeof(Canvas));
+        gameOverCanvas.GetComponent<Canvas>().enabled = false;
+        var menu = Make("Script_Controller", null, typeof(AudioSource)).AddComponent<popButton>();
+        Transform over = gameOverCanvas.transform;
+        menu.adsTaltaren = adsTaltaren;
+        menu.woosh = clip;
+        menu.myGameObject1 = Panel("ScorePanel", over, new Vector3(-800, 300, 0));
+        menu.myGameObject2 = Panel("BestPanel", over, new Vector3(-800, 150, 0));
+        menu.myGameObject3 = Panel("CreditsPanel", over, new Vector3(-800, 0, 0));
+        menu.myGameObjectReplay = Panel("Replay", over, new Vector3(-200, -900, 0));
+        menu.myGameObjectMenu = Panel("Menu", over, new Vector3(200, -900, 0));
+        menu.myGameObjectSettings = Panel("Settings", over, new Vector3(800, -300, 0));
+        menu.myPicture = Panel("Picture", over, new Vector3(0, 800, 0));
+        menu.go1EndPosition = new Vector3(0, 300, 0);
+        menu.go2EndPosition = new Vector3(0, 150, 0);
+        menu.go3EndPosition = new Vector3(0, 0, 0);
+        menu.goReplayPos = new Vector3(-200, -400, 0);
+        menu.goMenuPos = new Vector3(200, -400, 0);
+        menu.goSettingsPos = new Vector3(300, -300, 0);
+        menu.goPicturePos = new Vector3(0, 500, 0);
+        menu.myTime = 0.5f;
+        (menu.go1Delay, menu.go2Delay, menu.go3Delay, menu.goButtonsDelay, menu.goSettingsDelay) = (0.1f, 0.2f, 0.3f, 0.4f, 0.5f);
+
+        var actionCam = CameraObject("CameraAction", new Vector3(12, 4, 20), false);
+        actionCam.gameObject.AddComponent<camera_Lookat>();
+        var zoom = At(Make("CameraZoom"), new Vector3(0, 0, 12)).AddComponent<zoomcamera>();
+        Box(zoom.gameObject, new Vector3(60, 80, 2), trigger: true);
+        zoom.cam2 = actionCam.gameObject;
+        zoom.characterScript = characterPrefs;
+        zoom.camPosActionRandom = new[] { At(Make("ActionCamSpot"), new Vector3(12, 4, 20)).transform };
+        zoom.speed = 1;
+
+        var main = CameraObject("Main Camera", new Vector3(0, 1.5f, -6), true);
+        main.tag = "MainCamera";
+        zoom.cam1 = main.gameObject;
+        var thrower = main.gameObject.AddComponent<basketballThrow_TouchY>();
+        main.gameObject.AddComponent<camera_Lookat>().enabled = false;
+        thrower.yPowerFlick = 100;
+        thrower.ragdoll = new Rigidbody[11];
+        thrower.spawnLocation = spawn.transform;
+        thrower.ragdollPrefab = Ragdoll(blank, new Material { name = "Glow" });
+        thrower.cameraAction = zoom.gameObject;
+        thrower.miniPlatform = platform;
+        thrower.characterPrefsScript = characterPrefs;
+        thrower.minDist = 0;
+        thrower.maxDist = 0.1f;
+    }
+}

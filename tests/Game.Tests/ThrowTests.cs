@@ -1,0 +1,136 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J1 with basketballThrow_TouchY in the example's round scene.</summary>
+    public class ThrowTests
+    {
+        public ThrowTests()
+        {
+            EngineHost.Reset(echoLog: false);
+            basketballThrow_TouchY.TNTMode = false;
+            RoundScene.Load();
+            EngineHost.Step();
+        }
+
+        static Rigidbody Body => GameObject.Find("Body_jnt").GetComponent<Rigidbody>();
+        static Vector2 BodyPixel => Round.PixelOf(Body.transform.position);
+
+        /// <summary>The body's velocity once the forces of the release have been applied.</summary>
+        static Vector3 Launch(float dx, float dy)
+        {
+            var body = Body;
+            Round.Swipe(BodyPixel, dx, dy);
+            EngineHost.Run(0.05f);
+            return body.velocity;
+        }
+
+        [Fact]
+        public void ThrowJob_SwipeUpOnTheBodyThrowsItAndTheThrowerWaitsForResetPlayer()
+        {
+            var body = Body;
+            Vector3 start = body.transform.position;
+            Round.Swipe(BodyPixel, 0, 200);
+            EngineHost.Run(0.5f);
+            Assert.True(body.transform.position.y > start.y + 1 && body.transform.position.z > start.z + 1);
+            Assert.Equal("Throw Speed: (0.00, 1714.29)", Round.TextOf("throwSpeed"));
+            Assert.False(Round.Thrower.enabled);
+
+            GameObject.Find("Main Camera").SendMessage("resetPlayer");
+            EngineHost.Step();
+            Assert.True(Round.Thrower.enabled);
+            Assert.NotSame(body, Body);
+        }
+
+        [Fact]
+        public void PressOffTheBodyOrOnCamColliderGrabsNothing()
+        {
+            Round.Swipe(new Vector2(20, 20), 0, 200);
+            Assert.True(Round.Thrower.enabled);
+            Assert.True(Body.isKinematic);
+
+            var shield = new GameObject("camCollider") { tag = "camCollider" };
+            shield.transform.position = Body.transform.position + new Vector3(0, 0, -2);
+            shield.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.5f);
+            shield.AddComponent<Rigidbody>().isKinematic = true;
+            Round.Swipe(BodyPixel, 0, 200);
+            Assert.True(Round.Thrower.enabled);
+            Assert.True(Body.isKinematic);
+        }
+
+        [Fact]
+        public void NoGrabWhileTimeIsStopped()
+        {
+            Time.timeScale = 0;
+            Round.Swipe(BodyPixel, 0, 200);
+            Assert.True(Round.Thrower.enabled);
+            Assert.True(Body.isKinematic);
+        }
+
+        [Fact]
+        public void DownwardSwipeGivesNoUpwardForce()
+        {
+            Vector3 v = Launch(0, -200);
+            Assert.Equal("Throw Speed: (0.00, 0.00)", Round.TextOf("throwSpeed"));
+            Assert.True(v.y <= 0 && Mathf.Abs(v.z) < 1e-3f);
+        }
+
+        [Fact]
+        public void AboveTwoThousandTheForwardForceIsTheStoredZPower()
+        {
+            var mainCamera = GameObject.Find("Main Camera");
+            mainCamera.SendMessage("zPowerFunc", "30000");
+            Vector3 fast = Launch(0, 300);
+            Assert.Equal(30000 * Time.fixedDeltaTime / Body.mass, fast.z, 3);
+
+            mainCamera.SendMessage("resetPlayer");
+            EngineHost.Step();
+            Vector3 slow = Launch(0, 200);
+            Assert.Equal(1714.29f * 100 * Time.fixedDeltaTime / Body.mass, slow.z, 1);
+        }
+
+        [Fact]
+        public void TuningHooksAreSavedAndTheNextThrowUsesThem()
+        {
+            var mainCamera = GameObject.Find("Main Camera");
+            mainCamera.SendMessage("adjustSensitivity", "50");
+            mainCamera.SendMessage("adjustmaxVelocity", "600");
+            mainCamera.SendMessage("adjustWind", "12.5");
+            mainCamera.SendMessage("adjustStart", "2");
+            mainCamera.SendMessage("adjustForgiveness", "0.5");
+            Assert.Equal(12.5f, PlayerPrefs.GetFloat("windSpeed"));
+            Assert.Equal(2f, PlayerPrefs.GetFloat("startPoFlick"));
+            Assert.Equal(0.5f, PlayerPrefs.GetFloat("forgiveness"));
+
+            Vector3 v = Launch(0, 200);
+            Assert.Equal("Throw Speed: (0.00, 600.00)", Round.TextOf("throwSpeed"));
+            Assert.Equal(600 * 50 * Time.fixedDeltaTime / Body.mass, v.z, 3);
+        }
+
+        [Fact]
+        public void ResetSpawnsANewBuddyAndGameOverResetShowsTheTutorial()
+        {
+            var mainCamera = GameObject.Find("Main Camera");
+            var oldPlayer = GameObject.Find("Player");
+            Launch(0, 200);
+            mainCamera.SendMessage("resetPlayerGameOver");
+            EngineHost.Step();
+            Assert.False(oldPlayer);
+            Assert.True(Body.isKinematic);
+            Assert.Same(Body, Round.Thrower.ragdoll[1]);
+            Assert.False(GameObject.Find("MiniPlatform").GetComponent<Collider>().isTrigger);
+            Assert.False(mainCamera.GetComponent<camera_Lookat>().enabled);
+
+            var tutorial = GameObject.Find("Tutorial").GetComponent<UnityEngine.UI.Image>();
+            Assert.False(tutorial.enabled);
+            EngineHost.Run(2.1f);
+            Assert.True(tutorial.enabled);
+
+            mainCamera.SendMessage("enableTNTMode");
+            Assert.True(basketballThrow_TouchY.TNTMode);
+            mainCamera.SendMessage("disableTNTMode");
+            Assert.False(basketballThrow_TouchY.TNTMode);
+        }
+    }
+}
