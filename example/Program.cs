@@ -12,7 +12,7 @@ public static class Program
     {
         EngineHost.Reset(echoLog: args.Length > 0 && args[0] == "--log");
         var flicks = Array.FindAll(args, a => a != "--log");
-        if (flicks.Length == 0) flicks = new[] { "0,200" };
+        if (flicks.Length == 0) flicks = new[] { "0,180" };
         RoundScene.Load();
         EngineHost.Step();
         for (int i = 0; i < flicks.Length; i++)

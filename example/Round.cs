@@ -6,7 +6,7 @@ public static class Round
 {
     public enum Outcome { Missed, Reset, GameOver, StillRunning }
 
-    public static basketballThrow_TouchY Thrower => GameObject.Find("Main Camera").GetComponent<basketballThrow_TouchY>();
+    public static Behaviour Thrower => (Behaviour)GameObject.Find("Main Camera").GetComponents<MonoBehaviour>()[0];
     public static bool GameIsOver => GameObject.Find("NewGameOverCanvas").GetComponent<Canvas>().enabled;
     public static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
@@ -20,18 +20,16 @@ public static class Round
         return new Vector2((local.x / local.z / (h * aspect) + 1) / 2 * Screen.width, (local.y / local.z / h + 1) / 2 * Screen.height);
     }
 
-    /// <summary>Presses at a pixel, swipes by (dx, dy) over six frames and releases.</summary>
+    /// <summary>Presses at a pixel, then swipes by (dx, dy) over six frames, the finger leaving the screen on the last.</summary>
     public static void Swipe(Vector2 from, float dx, float dy)
     {
         EngineHost.Pointer(from.x, from.y, true);
         EngineHost.Step();
         for (int i = 1; i <= 6; i++)
         {
-            EngineHost.Pointer(from.x + dx * i / 6, from.y + dy * i / 6, true);
+            EngineHost.Pointer(from.x + dx * i / 6, from.y + dy * i / 6, i < 6);
             EngineHost.Step();
         }
-        EngineHost.Pointer(from.x + dx, from.y + dy, false);
-        EngineHost.Step();
     }
 
     /// <summary>A flick on the buddy's body, then the frames until the player is reset or the game is over.</summary>

@@ -12,12 +12,15 @@ public static class RoundScene
     public static readonly Vector3 SpawnPoint = new Vector3(0, 1.5f, 0);
     public static readonly Vector3 IslandCentre = new Vector3(0, -6, 32);
 
-    /// <summary>Registers the scene as level 0 and loads it.</summary>
-    public static void Load()
+    /// <summary>Registers the scene as level 0, with basketballThrow_TouchY or another thrower on Main Camera, and loads it.</summary>
+    public static void Load(Type thrower = null)
     {
-        EngineHost.RegisterLevel(0, Build);
+        EngineHost.RegisterLevel(0, () => Build(thrower ?? typeof(basketballThrow_TouchY)));
         Application.LoadLevel(0);
     }
+
+    /// <summary>Sets a thrower's field as the inspector would, where the thrower has it.</summary>
+    static void Wire(Component c, string field, object value) => c.GetType().GetField(field)?.SetValue(c, value);
 
     static GameObject Make(string name, Transform parent = null, params Type[] components)
     {
@@ -133,7 +136,23 @@ public static class RoundScene
     static RectTransform Panel(string name, Transform canvas, Vector3 localPosition) =>
         (RectTransform)At(Make(name, canvas, typeof(RectTransform)), localPosition).transform;
 
-    static void Build()
+    static GameObject TNT(GameObject collect, Transform island, Material barrelSkin)
+    {
+        var barrel = EngineHost.MakePrefab(Make("TNTBarrel", null, typeof(MeshRenderer)));
+        barrel.tag = "tnt_Destroy";
+        barrel.GetComponent<MeshRenderer>().materials = new[] { barrelSkin };
+        Box(barrel, new Vector3(0.15f, 0.2f, 0.15f), trigger: true);
+        var blast = barrel.AddComponent<explosion>();
+        (blast.Force, blast.upMod, blast.radius, blast.explosionScale) = (3000, 2, 8, 1);
+        blast.thebigBoom = Effect("BigBoom");
+        var tnt = At(Make("TNT"), IslandCentre + new Vector3(0, 1, 0)).AddComponent<TNT_Level>();
+        tnt.tnt = barrel;
+        tnt.pointsCollect = collect;
+        tnt.islandParent = island;
+        return tnt.gameObject;
+    }
+
+    static void Build(Type throwerType)
     {
         var blank = new Texture();
         var bullseye = new Material { name = "Bullseye" };
@@ -155,6 +174,7 @@ public static class RoundScene
 
         var canvas = Make("Canvas", null, typeof(RectTransform), typeof(Canvas)).transform;
         Label("throwSpeed", canvas);
+        Label("ClampMouseTXT", canvas);
         Label("WindTxt", canvas);
         Label("BullseyeTranslation", canvas, "BULLSEYE");
         Label("HighScore", canvas).enabled = false;
@@ -215,16 +235,18 @@ public static class RoundScene
         var main = CameraObject("Main Camera", new Vector3(0, 1.5f, -6), true);
         main.tag = "MainCamera";
         zoom.cam1 = main.gameObject;
-        var thrower = main.gameObject.AddComponent<basketballThrow_TouchY>();
+        var thrower = main.gameObject.AddComponent(throwerType);
         main.gameObject.AddComponent<camera_Lookat>().enabled = false;
-        thrower.yPowerFlick = 100;
-        thrower.ragdoll = new Rigidbody[11];
-        thrower.spawnLocation = spawn.transform;
-        thrower.ragdollPrefab = Ragdoll(blank, new Material { name = "Glow" });
-        thrower.cameraAction = zoom.gameObject;
-        thrower.miniPlatform = platform;
-        thrower.characterPrefsScript = characterPrefs;
-        thrower.minDist = 0;
-        thrower.maxDist = 0.1f;
+        Wire(thrower, "yPowerFlick", 100f);
+        Wire(thrower, "ragdoll", new Rigidbody[11]);
+        Wire(thrower, "spawnLocation", spawn.transform);
+        Wire(thrower, "ragdollPrefab", Ragdoll(blank, new Material { name = "Glow" }));
+        Wire(thrower, "cameraAction", zoom.gameObject);
+        Wire(thrower, "miniPlatform", platform);
+        Wire(thrower, "characterPrefsScript", characterPrefs);
+        Wire(thrower, "tntScript", TNT(collect.gameObject, island.transform, new Material { name = "Barrel" }));
+        Wire(thrower, "windPos", GameObject.Find("Wind").transform);
+        Wire(thrower, "flags", new GameObject[0]);
+        Wire(thrower, "maxDist", 0.1f);
     }
 }

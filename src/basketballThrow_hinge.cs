@@ -257,7 +257,7 @@ public class basketballThrow_hinge : MonoBehaviour {
 			ragdoll[9].drag = 0;
 			ragdoll[10].drag = 0;
 
-			GetComponent<basketballThrow>().enabled = false;
+			GetComponent<basketballThrow_hinge>().enabled = false;
 		}
 		 
 	}
@@ -341,7 +341,7 @@ public class basketballThrow_hinge : MonoBehaviour {
 		Destroy(mainCharacter);
 		spawnPlayer();
 		cameraAction.SendMessage("returnCamera");
-		GetComponent<basketballThrow>().enabled = true;	
+		GetComponent<basketballThrow_hinge>().enabled = true;	
 		enableRag = false;
 		miniPlatform.GetComponent<Collider>().isTrigger = false;
 

@@ -278,7 +278,7 @@ public class basketballThrow_noSpring : MonoBehaviour
 		Destroy(mainCharacter);
 		spawnPlayer();
 		cameraAction.SendMessage("returnCamera");
-		GetComponent<basketballThrow>().enabled = true;
+		GetComponent<basketballThrow_noSpring>().enabled = true;
 		enableRag = false;
 		miniPlatform.GetComponent<Collider>().isTrigger = false;
 		windFlags();

@@ -238,16 +238,14 @@ mouseylock = Mathf.Lerp(mouseylock, 0, Time.deltaTime * 4);
 //FIXED UPDATE TO PICK UP FIXED FORCES
 yield return new WaitForFixedUpdate();
 
-springJoint.connectedBody.AddForce(0,mousey,0);
-springJoint.connectedBody.AddForce(0,0,mousez);
+// The forces push the hips, the body that this drag holds.
+ragdoll[0].AddForce(0,mousey,0);
+ragdoll[0].AddForce(0,0,mousez);
 
 print("yForce: "+mousey+" , "+"zForce: "+mousez);
 
 
-springJoint.connectedBody.AddForce(mousex*forceMult,0,0);
-
-// The forces must be added before the joint lets go, because they go through connectedBody.
-springJoint.connectedBody = null;
+ragdoll[0].AddForce(mousex*forceMult,0,0);
 
 
 //SEND MESSAGE TO KEEP STARTGAME LOGIC
@@ -341,7 +339,7 @@ Destroy(mainCharacter);
 //turn camera back
      cameraAction.SendMessage("returnCamera");
 // script back on
-     this.GetComponent<basketballThrow>().enabled = true;
+     this.GetComponent<basketballThrow_noSpring_really>().enabled = true;
 //turn off ragdoll
 
   enableRag = false;

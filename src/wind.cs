@@ -72,6 +72,14 @@ public class wind : MonoBehaviour
     {
         activateWindBool = false;
     }
+
+    /// <summary>
+    /// Receives the throwers' setWindSpeed and stores it where FixedUpdate reads it.
+    /// </summary>
+    public virtual void setWindSpeed(float speed)
+    {
+        PlayerPrefs.SetFloat("windSpeed", speed);
+    }
     
     /// <summary>
     /// Runs after Awake has found windPosUI. It animates the arrow from the 180 set there to the

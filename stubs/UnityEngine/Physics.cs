@@ -1,7 +1,9 @@
 // Unity engine stand-in (not Unity): plain physics. Bodies move on their own in world space (gravity, drag,
 // gathered forces); colliders are world axis-aligned boxes (rotation ignored; a MeshCollider is a unit cube
-// under the object's scale); joints are data. A body that touches a solid collider rests there: it is not
-// pulled by gravity nor moved by steady forces (ForceMode.Force), while other pushes still move it.
+// under the object's scale). Joints are data, but for a SpringJoint, which pulls its connected body towards
+// the joint's anchor once they are further apart than maxDistance. A body that touches a solid collider
+// rests there: the ground holds it against gravity and steady forces (ForceMode.Force) unless together
+// they lift it, while other pushes still move it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -134,6 +136,20 @@ namespace UnityEngine
         public float damper = 0.2f;
         public float minDistance;
         public float maxDistance;
+
+        /// <summary>Spring and damper force on the connected body, outside the band from minDistance to maxDistance.</summary>
+        internal void Pull()
+        {
+            var body = connectedBody;
+            if (!body || body.isKinematic) return;
+            Vector3 gap = transform.TransformPoint(anchor) - body.transform.position;
+            float length = gap.magnitude;
+            if (length < 1e-5f) return;
+            float stretch = length > maxDistance ? length - maxDistance : length < minDistance ? length - minDistance : 0;
+            if (stretch == 0) return;
+            Vector3 along = gap / length;
+            body.AddForce(along * (spring * stretch - damper * Vector3.Dot(body.velocity, along)));
+        }
     }
 
     public class HingeJoint : Joint { }
@@ -194,6 +210,8 @@ namespace UnityEngine
             var bodies = Scene.objects.ToArray().Where(o => o.inScene && o.activeInHierarchy)
                 .Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null).OrderBy(r => Depth(r.transform)).ToArray();
             var start = bodies.ToDictionary(r => r, r => r.transform.position);
+            foreach (var joint in Scene.objects.ToArray().Where(o => o.inScene && o.activeInHierarchy).SelectMany(o => o.GetComponents<SpringJoint>()))
+                joint.Pull();
             foreach (var r in bodies)
             {
                 Vector3 steady = r.steadyPush, other = r.otherPush;
@@ -201,13 +219,9 @@ namespace UnityEngine
                 if (r.isKinematic) continue;
                 bool resting = colliders.Any(c => !c.isTrigger && c.attachedRigidbody == r
                     && colliders.Any(o => !o.isTrigger && Apart(c, o) && Overlap(c, o)));
-                if (resting) r.velocity = other;
-                else
-                {
-                    r.velocity += steady * dt + other;
-                    if (r.useGravity) r.velocity += gravity * dt;
-                    r.velocity *= Math.Max(0, 1 - r.drag * dt);
-                }
+                Vector3 pull = steady + (r.useGravity ? gravity : Vector3.zero);
+                if (resting && pull.y <= 0) r.velocity = other;
+                else r.velocity = (r.velocity + pull * dt + other) * Math.Max(0, 1 - r.drag * dt);
                 r.transform.position = start[r] + r.velocity * dt;
             }
             Contacts(colliders);

@@ -14,6 +14,7 @@ namespace UnityEngine
         internal static readonly Dictionary<int, Action> levels = new Dictionary<int, Action>();
         internal static bool loading;
         internal static int frame;
+        static double time;
         static float fixedTimeLeft;
 
         internal static void Reset()
@@ -25,6 +26,7 @@ namespace UnityEngine
             Coroutine.all.Clear();
             loading = false;
             frame = 0;
+            time = 0;
             fixedTimeLeft = 0;
         }
 
@@ -88,7 +90,8 @@ namespace UnityEngine
                     Messages.Call(b, "Start");
                 }
             float dt = frameTime * Time.timeScale;
-            Time.time += dt;
+            time += dt;
+            Time.time = (float)time;
             fixedTimeLeft += dt;
             while (fixedTimeLeft >= Time.fixedDeltaTime - 1e-6f && dt > 0)
             {

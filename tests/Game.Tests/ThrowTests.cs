@@ -31,10 +31,10 @@ namespace Game.Tests
         {
             var body = Body;
             Vector3 start = body.transform.position;
-            Round.Swipe(BodyPixel, 0, 200);
+            Round.Swipe(BodyPixel, 0, 180);
             EngineHost.Run(0.5f);
             Assert.True(body.transform.position.y > start.y + 1 && body.transform.position.z > start.z + 1);
-            Assert.Equal("Throw Speed: (0.00, 1714.29)", Round.TextOf("throwSpeed"));
+            Assert.Equal("Throw Speed: (0.00, 1800.00)", Round.TextOf("throwSpeed"));
             Assert.False(Round.Thrower.enabled);
 
             GameObject.Find("Main Camera").SendMessage("resetPlayer");
@@ -86,8 +86,8 @@ namespace Game.Tests
 
             mainCamera.SendMessage("resetPlayer");
             EngineHost.Step();
-            Vector3 slow = Launch(0, 200);
-            Assert.Equal(1714.29f * 100 * Time.fixedDeltaTime / Body.mass, slow.z, 1);
+            Vector3 slow = Launch(0, 180);
+            Assert.Equal(1800f * 100 * Time.fixedDeltaTime / Body.mass, slow.z, 1);
         }
 
         [Fact]
@@ -118,7 +118,7 @@ namespace Game.Tests
             EngineHost.Step();
             Assert.False(oldPlayer);
             Assert.True(Body.isKinematic);
-            Assert.Same(Body, Round.Thrower.ragdoll[1]);
+            Assert.Same(Body, ((basketballThrow_TouchY)Round.Thrower).ragdoll[1]);
             Assert.False(GameObject.Find("MiniPlatform").GetComponent<Collider>().isTrigger);
             Assert.False(mainCamera.GetComponent<camera_Lookat>().enabled);
 
