@@ -79,9 +79,11 @@ public static class RoundScene
         worn.SetActive(false);
     }
 
+    static Texture Blank(string name) => new Texture { name = name };
+
     static GameObject Effect(string name) => EngineHost.MakePrefab(Make(name, null, typeof(ParticleSystem)));
 
-    static GameObject Ragdoll(Texture blank, Material glow)
+    static GameObject Ragdoll(Material glow)
     {
         var prefab = EngineHost.MakePrefab(Make("Buddy", null, typeof(Animator)));
         var root = Make("Root_jnt", prefab.transform).transform;
@@ -106,7 +108,8 @@ public static class RoundScene
         var clip = new AudioClip();
         body.gameObject.AddComponent<AudioSource>();
         var scoring = body.gameObject.AddComponent<points>();
-        scoring.greenEmit = scoring.lYellowEmit = scoring.rYellowEmit = scoring.lRedEmit = scoring.rRedEmit = blank;
+        (scoring.greenEmit, scoring.lYellowEmit, scoring.rYellowEmit, scoring.lRedEmit, scoring.rRedEmit) =
+            (Blank("GreenEmit"), Blank("LeftYellowEmit"), Blank("RightYellowEmit"), Blank("LeftRedEmit"), Blank("RightRedEmit"));
         scoring.fgMaterial = glow;
         scoring.singlePointSound = scoring.bullseyePointSound = scoring.cheerPointSound = clip;
         var sounds = body.gameObject.AddComponent<bouncy>();
@@ -121,13 +124,14 @@ public static class RoundScene
     static GameObject Island(Material bullseye)
     {
         var mesh = At(Make("islandmesh"), IslandCentre);
-        Box(mesh, new Vector3(50, 2, 50), tag: "island");
+        Box(mesh, new Vector3(60, 2, 60), tag: "island");
         mesh.AddComponent<MeshRenderer>().materials = new[] { bullseye };
         mesh.AddComponent<rotateObj>().rotateSpeed = 20;
-        // Nested zones standing on the island's top: the smaller the zone, the more it adds up to.
+        // Nested zones standing on the island's top: the smaller the zone, the more it adds up to. The
+        // island's rim, outside them all, scores nothing.
         foreach (var (tag, size) in new[] { ("1point", 50f), ("2point", 36f), ("3point", 22f), ("5point", 8f) })
             Box(At(Make(tag + "Zone", mesh.transform), new Vector3(0, 3, 0)), new Vector3(size, 4, size), trigger: true, tag: tag);
-        Box(At(Make("camCollider"), IslandCentre + new Vector3(0, 0, 4)), new Vector3(70, 40, 62), trigger: true, tag: "camCollider");
+        Box(At(Make("camCollider"), new Vector3(0, -10, 36)), new Vector3(70, 40, 68), trigger: true, tag: "camCollider");
         Box(At(Make("water"), new Vector3(0, -21.5f, 30)), new Vector3(200, 1, 200), trigger: true, tag: "waterTag");
         Box(At(Make("endGame"), new Vector3(0, -30, 30)), new Vector3(200, 2, 200), trigger: true, tag: "endGame");
         return mesh;
@@ -135,6 +139,31 @@ public static class RoundScene
 
     static RectTransform Panel(string name, Transform canvas, Vector3 localPosition) =>
         (RectTransform)At(Make(name, canvas, typeof(RectTransform)), localPosition).transform;
+
+    /// <summary>The ten cups of level 2, each a solid cup with a trigger inside that cupConvex watches.</summary>
+    static GameObject KegCups()
+    {
+        var cups = EngineHost.MakePrefab(Make("KegCupsSet"));
+        for (int i = 0; i < 10; i++)
+        {
+            var cup = At(Make("Cup" + (i + 1), cups.transform), new Vector3((i % 4) * 3 - 4.5f, 0.5f, (i / 4) * 3));
+            cup.AddComponent<MeshCollider>().convex = true;
+            cup.AddComponent<MeshRenderer>();
+            cup.transform.localScale = new Vector3(1.2f, 1, 1.2f);
+            Box(At(Make("CupInside", cup.transform), new Vector3(0, 0.6f, 0)), new Vector3(0.8f, 0.4f, 0.8f), trigger: true, tag: "cup")
+                .gameObject.AddComponent<cupConvex>();
+        }
+        return cups;
+    }
+
+    /// <summary>The field goal of level -1: the posts' zones, far beyond the island.</summary>
+    static void FieldGoal()
+    {
+        var goal = At(Make("FieldGoal"), new Vector3(0, 10, 90)).transform;
+        foreach (var (name, tag, x) in new[] { ("5-Points", "5pointfg", 0f), ("3-Points_Left", "3pointfg", -6f), ("3-Points_Right", "3pointfg", 6f),
+            ("1-Point_Left", "1pointfg", -12f), ("1-Point_Right", "1pointfg", 12f) })
+            Box(At(Make(name, goal), new Vector3(x, 0, 0)), new Vector3(6, 6, 1), trigger: true, tag: tag);
+    }
 
     static GameObject TNT(GameObject collect, Transform island, Material barrelSkin)
     {
@@ -154,7 +183,6 @@ public static class RoundScene
 
     static void Build(Type throwerType)
     {
-        var blank = new Texture();
         var bullseye = new Material { name = "Bullseye" };
         var green = new Material { name = "Green" };
         var clip = new AudioClip();
@@ -171,14 +199,21 @@ public static class RoundScene
         var platform = At(Make("MiniPlatform"), new Vector3(0, 0.25f, 0));
         Box(platform, new Vector3(3, 0.5f, 3));
         var island = Island(bullseye);
+        FieldGoal();
 
         var canvas = Make("Canvas", null, typeof(RectTransform), typeof(Canvas)).transform;
         Label("throwSpeed", canvas);
         Label("ClampMouseTXT", canvas);
-        Label("WindTxt", canvas);
+        var windText = Label("WindTxt", canvas).gameObject;
+        var arrow = Make("WindUI", canvas, typeof(RectTransform), typeof(AudioSource)).AddComponent<animateWindArrow>();
+        arrow.textWind = windText;
+        var flag = Make("Flag", null, typeof(Cloth));
         Label("BullseyeTranslation", canvas, "BULLSEYE");
         Label("HighScore", canvas).enabled = false;
         Label("Credits UI", canvas);
+        Label("TimeHighScore", canvas).enabled = false;
+        Make("FieldGoalNew", canvas, typeof(RectTransform), typeof(newLevelToggle));
+        new GameObject("LevelLoader", typeof(SYRIVO.level));
         Label("PointsEffectTXT", canvas).gameObject.AddComponent<AudioSource>();
         var tutorial = Make("Tutorial", canvas, typeof(RectTransform), typeof(Image), typeof(Animator), typeof(tutorialScript));
 
@@ -194,6 +229,7 @@ public static class RoundScene
         collect.islandBullseye = new[] { bullseye };
         collect.islandGreen = new[] { green };
         collect.kegCupSpawnPos = At(Make("KegCupSpawn"), IslandCentre + new Vector3(0, 1, 0)).transform;
+        collect.kegCups = KegCups();
 
         CameraObject("PointCamera", new Vector3(0, 5, 20), false);
         var fireworks = Make("ToonFireWork", null, typeof(ParticleSystem));
@@ -240,13 +276,13 @@ public static class RoundScene
         Wire(thrower, "yPowerFlick", 100f);
         Wire(thrower, "ragdoll", new Rigidbody[11]);
         Wire(thrower, "spawnLocation", spawn.transform);
-        Wire(thrower, "ragdollPrefab", Ragdoll(blank, new Material { name = "Glow" }));
+        Wire(thrower, "ragdollPrefab", Ragdoll(new Material { name = "Glow" }));
         Wire(thrower, "cameraAction", zoom.gameObject);
         Wire(thrower, "miniPlatform", platform);
         Wire(thrower, "characterPrefsScript", characterPrefs);
         Wire(thrower, "tntScript", TNT(collect.gameObject, island.transform, new Material { name = "Barrel" }));
         Wire(thrower, "windPos", GameObject.Find("Wind").transform);
-        Wire(thrower, "flags", new GameObject[0]);
+        Wire(thrower, "flags", new[] { flag });
         Wire(thrower, "maxDist", 0.1f);
     }
 }

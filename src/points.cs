@@ -77,9 +77,9 @@ public class points : MonoBehaviour
 			}
 		}
 
-		// Level 0 and above, the player resets when the ball rests above y -28 and has not landed
-		// in a cup; below -28 on level 2 is handled by the branch above.
-		if(PlayerPrefs.GetInt("selectedLevel") >= 0 && mainRigid.useGravity == TRUE && (mainRigid.velocity.magnitude < 0.3f) && inPlayArea == true && inCup == false) {
+		// On level 2, the player resets when the ball rests above y -28 and has not landed in a
+		// cup; below -28 is handled by the branch above.
+		if(PlayerPrefs.GetInt("selectedLevel") == 2 && mainRigid.useGravity == TRUE && (mainRigid.velocity.magnitude < 0.3f) && inPlayArea == true && inCup == false) {
 			if(transform.parent.position.y >= -28)
 			{
                 GameObject findCam = GameObject.Find("Main Camera");
@@ -339,15 +339,13 @@ public class points : MonoBehaviour
                     }
 					if(coll.gameObject.tag == "1pointfg") { 
 						kh = 1;
-                        // The left zone gets the right-hand red texture and the right zone the
-                        // left-hand one; renaming objects or swapping textures changes which post
-                        // glows.
+                        // Each zone lights its own side's red texture, as the 3-point zones do.
                         if(coll.gameObject.name == "1-Point_Left") {
-							fgMaterial.SetTexture ("_MKGlowTex", rRedEmit);
+							fgMaterial.SetTexture ("_MKGlowTex", lRedEmit);
 							fgMaterial.SetColor("_MKGlowTexColor", new Color(1f, 0f, 0f, 0.45f));
                         }
 						if(coll.gameObject.name == "1-Point_Right") {
-							fgMaterial.SetTexture ("_MKGlowTex", lRedEmit);
+							fgMaterial.SetTexture ("_MKGlowTex", rRedEmit);
 							fgMaterial.SetColor("_MKGlowTexColor", new Color(1f, 0f, 0f, 0.45f));
 						}
 					}

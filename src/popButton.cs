@@ -60,9 +60,7 @@ public class popButton : MonoBehaviour
 		myGameObjectReplay.position = StartReplayPos;
 		myGameObjectMenu.position = startMenuPos;
 		myGameObjectSettings.position = startSettingsPos;
-		// Restores the local-space value into world position, which matches only when the parent
-		// sits at the origin without scaling.
-		myPicture.position = startPicturePos;
+		myPicture.localPosition = startPicturePos;
 	}
 
 

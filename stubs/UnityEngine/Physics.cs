@@ -212,15 +212,16 @@ namespace UnityEngine
             var start = bodies.ToDictionary(r => r, r => r.transform.position);
             foreach (var joint in Scene.objects.ToArray().Where(o => o.inScene && o.activeInHierarchy).SelectMany(o => o.GetComponents<SpringJoint>()))
                 joint.Pull();
+            // Which bodies rest on something is decided before any of them moves.
+            var resting = new HashSet<Rigidbody>(colliders.Where(c => !c.isTrigger && Dynamic(c.attachedRigidbody)
+                && colliders.Any(o => !o.isTrigger && Apart(c, o) && Overlap(c, o))).Select(c => c.attachedRigidbody));
             foreach (var r in bodies)
             {
                 Vector3 steady = r.steadyPush, other = r.otherPush;
                 r.steadyPush = r.otherPush = Vector3.zero;
                 if (r.isKinematic) continue;
-                bool resting = colliders.Any(c => !c.isTrigger && c.attachedRigidbody == r
-                    && colliders.Any(o => !o.isTrigger && Apart(c, o) && Overlap(c, o)));
                 Vector3 pull = steady + (r.useGravity ? gravity : Vector3.zero);
-                if (resting && pull.y <= 0) r.velocity = other;
+                if (resting.Contains(r) && pull.y <= 0) r.velocity = other;
                 else r.velocity = (r.velocity + pull * dt + other) * Math.Max(0, 1 - r.drag * dt);
                 r.transform.position = start[r] + r.velocity * dt;
             }
