@@ -236,7 +236,8 @@ public static class RoundScene
         Make("Sparks", fireworks.transform, typeof(ParticleSystem));
         foreach (var colour in new[] { "Purple", "Blue", "Green" }) Make("StarMiniWork" + colour, null, typeof(ParticleSystem));
 
-        var gameOverCanvas = Make("NewGameOverCanvas", null, typeof(RectTransform), typeof(Canvas));
+        // A screen-space canvas stands at the middle of the screen.
+        var gameOverCanvas = At(Make("NewGameOverCanvas", null, typeof(RectTransform), typeof(Canvas)), new Vector3(375, 667, 0));
         gameOverCanvas.GetComponent<Canvas>().enabled = false;
         var menu = Make("Script_Controller", null, typeof(AudioSource)).AddComponent<popButton>();
         Transform over = gameOverCanvas.transform;

@@ -186,16 +186,15 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> triggerPairs = new HashSet<(Collider, Collider)>();
         static HashSet<(Collider, Collider)> contactPairs = new HashSet<(Collider, Collider)>();
 
-        static Collider[] Live() =>
-            Scene.objects.ToArray().Where(o => o.inScene && o.activeInHierarchy)
-                .SelectMany(o => o.components).OfType<Collider>().Where(c => !c.destroyed && c.enabled).ToArray();
+        static GameObject[] LiveObjects() => Scene.objects.Where(o => o.inScene && o.activeInHierarchy).ToArray();
 
-        static bool Overlap(Collider a, Collider b)
-        {
-            var (amin, amax) = a.Bounds;
-            var (bmin, bmax) = b.Bounds;
-            return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;
-        }
+        static Collider[] Live(GameObject[] objects) =>
+            objects.SelectMany(o => o.components).OfType<Collider>().Where(c => !c.destroyed && c.enabled).ToArray();
+
+        static Collider[] Live() => Live(LiveObjects());
+
+        static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b) =>
+            a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y && a.min.z <= b.max.z && a.max.z >= b.min.z;
 
         static bool Apart(Collider a, Collider b) => a.transform.root != b.transform.root;
 
@@ -206,15 +205,22 @@ namespace UnityEngine
         /// <summary>One physics step: bodies move, then trigger and collision messages go out.</summary>
         internal static void Step(float dt)
         {
-            var colliders = Live();
-            var bodies = Scene.objects.ToArray().Where(o => o.inScene && o.activeInHierarchy)
-                .Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null).OrderBy(r => Depth(r.transform)).ToArray();
+            var objects = LiveObjects();
+            var colliders = Live(objects);
+            var components = objects.SelectMany(o => o.components).Where(c => !c.destroyed).ToArray();
+            var bodies = components.OfType<Rigidbody>().OrderBy(r => Depth(r.transform)).ToArray();
             var start = bodies.ToDictionary(r => r, r => r.transform.position);
-            foreach (var joint in Scene.objects.ToArray().Where(o => o.inScene && o.activeInHierarchy).SelectMany(o => o.GetComponents<SpringJoint>()))
-                joint.Pull();
+            foreach (var joint in components.OfType<SpringJoint>()) joint.Pull();
             // Which bodies rest on something is decided before any of them moves.
-            var resting = new HashSet<Rigidbody>(colliders.Where(c => !c.isTrigger && Dynamic(c.attachedRigidbody)
-                && colliders.Any(o => !o.isTrigger && Apart(c, o) && Overlap(c, o))).Select(c => c.attachedRigidbody));
+            var box = colliders.Select(c => c.Bounds).ToArray();
+            var resting = new HashSet<Rigidbody>();
+            for (int i = 0; i < colliders.Length; i++)
+            {
+                var r = colliders[i].attachedRigidbody;
+                if (colliders[i].isTrigger || !Dynamic(r) || resting.Contains(r)) continue;
+                for (int j = 0; j < colliders.Length; j++)
+                    if (!colliders[j].isTrigger && Overlap(box[i], box[j]) && Apart(colliders[i], colliders[j])) resting.Add(r);
+            }
             foreach (var r in bodies)
             {
                 Vector3 steady = r.steadyPush, other = r.otherPush;
@@ -230,6 +236,8 @@ namespace UnityEngine
 
         static void Contacts(Collider[] colliders)
         {
+            var box = colliders.Select(c => c.Bounds).ToArray();
+            var body = colliders.Select(c => c.attachedRigidbody).ToArray();
             var triggers = new HashSet<(Collider, Collider)>();
             var contacts = new HashSet<(Collider, Collider)>();
             var touched = new HashSet<Rigidbody>();
@@ -238,8 +246,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((!ra && !rb) || !Apart(a, b) || !Overlap(a, b)) continue;
+                    Rigidbody ra = body[i], rb = body[j];
+                    if ((ra is null && rb is null) || !Overlap(box[i], box[j]) || !Apart(a, b)) continue;
                     var pair = (a, b);
                     if (a.isTrigger || b.isTrigger)
                     {
