@@ -70,13 +70,23 @@ public static class RoundScene
         return body;
     }
 
-    /// <summary>An accessory group with one item on a kinematic body, switched off as when none is worn.</summary>
-    static void Accessories(string group, Transform parent, string item)
+    /// <summary>An accessory on a kinematic body with a trigger collider, under its group.</summary>
+    static GameObject Accessory(Transform group, string item, bool worn = true)
     {
-        var worn = Make(item, Make(group, parent).transform);
-        worn.AddComponent<Rigidbody>().isKinematic = true;
-        Box(worn, Vector3.one * 0.2f, trigger: true);
-        worn.SetActive(false);
+        var piece = Make(item, group);
+        piece.AddComponent<Rigidbody>().isKinematic = true;
+        Box(piece, Vector3.one * 0.2f, trigger: true);
+        piece.SetActive(worn);
+        return piece;
+    }
+
+    /// <summary>A hand's accessory group: a glove on a breakable joint; the right one turns on the left's too.</summary>
+    static void Hand(string side, Transform lowerArm)
+    {
+        var glove = Accessory(Make(side + "_Hand_Acc", lowerArm).transform, "Glove", side == "Right");
+        glove.AddComponent<CharacterJoint>();
+        glove.AddComponent<yardSaleCollHandFeet>().theBreakForce = 30;
+        if (side == "Right") glove.AddComponent<turnOnOtherHand>();
     }
 
     static Texture Blank(string name) => new Texture { name = name };
@@ -92,17 +102,23 @@ public static class RoundScene
         var spine = At(Make("Spine_jnt", body.transform, typeof(AudioSource)), new Vector3(0, 0.3f, 0));
         Box(spine, new Vector3(0.4f, 0.3f, 0.3f), trigger: true, tag: "ragdoll");
         var head = Bone("Head", At(Make("Head_jnt", spine.transform), new Vector3(0, 0.3f, 0)).transform, Vector3.zero, Vector3.one * 0.4f, 5).transform;
-        Bone("Hat_jnt", head, new Vector3(0, 0.3f, 0), Vector3.one * 0.3f, 1);
-        Accessories("Purchasable_Hats", head, "Cap");
+        var hat = Bone("Hat_jnt", head, new Vector3(0, 0.3f, 0), Vector3.one * 0.3f, 1).gameObject;
+        hat.GetComponent<Collider>().isTrigger = true;
+        hat.AddComponent<yardSaleColl>().theBreakForce = 40;
+        var hats = Make("Purchasable_Hats", head).transform;
+        Accessory(hats, "Cap").AddComponent<yardSaleColl>().theBreakForce = 40;
+        var crown = Accessory(hats, "Crown", false);
+        crown.GetComponent<Collider>().isTrigger = false;
+        crown.AddComponent<yardSaleNoJoint>().theBreakForce = 5;
         foreach (var side in new[] { "Left", "Right" })
         {
             float x = side == "Left" ? -0.45f : 0.45f;
             var upperArm = Bone("UpperArm_" + side + "_jnt", spine.transform, new Vector3(x, 0.1f, 0), new Vector3(0.3f, 0.15f, 0.15f), 3).transform;
             var lowerArm = Bone("LowerArm_" + side + "_jnt", upperArm, new Vector3(x * 0.6f, 0, 0), new Vector3(0.25f, 0.12f, 0.12f), 2).transform;
-            Accessories(side + "_Hand_Acc", lowerArm, "Glove_" + side);
+            Hand(side, lowerArm);
             var upperLeg = Bone("UpperLeg_" + side + "_jnt", hips, new Vector3(x * 0.4f, -0.35f, 0), new Vector3(0.18f, 0.4f, 0.18f), 6).transform;
             var lowerLeg = Bone("LowerLeg_" + side + "_jnt", upperLeg, new Vector3(0, -0.4f, 0), new Vector3(0.15f, 0.4f, 0.15f), 4).transform;
-            Accessories("Shoes_" + side, lowerLeg, "Sneaker_" + side);
+            Accessory(Make("Shoes_" + side, lowerLeg).transform, "Sneaker").AddComponent<yardSaleColl>().theBreakForce = 40;
         }
 
         var clip = new AudioClip();
@@ -163,6 +179,11 @@ public static class RoundScene
         foreach (var (name, tag, x) in new[] { ("5-Points", "5pointfg", 0f), ("3-Points_Left", "3pointfg", -6f), ("3-Points_Right", "3pointfg", 6f),
             ("1-Point_Left", "1pointfg", -12f), ("1-Point_Right", "1pointfg", 12f) })
             Box(At(Make(name, goal), new Vector3(x, 0, 0)), new Vector3(6, 6, 1), trigger: true, tag: tag);
+        foreach (var x in new[] { -15.5f, 15.5f })
+        {
+            var post = At(Make("GoalPost", goal, typeof(AudioSource), typeof(goalPostSound)), new Vector3(x, 0, 0));
+            Box(post, new Vector3(0.5f, 12, 0.5f));
+        }
     }
 
     static GameObject TNT(GameObject collect, Transform island, Material barrelSkin)
@@ -194,6 +215,8 @@ public static class RoundScene
         var characterPrefs = new GameObject("CharacterPrefs");
         new GameObject("Wind");
         new GameObject("CameraAction_Screenshot");
+        var music = new GameObject("Music", typeof(AudioSource), typeof(fadeAudio)).GetComponent<fadeAudio>();
+        (music.speedFade, music.maxVolume) = (1, 0.8f);
 
         var spawn = At(Make("SpawnPoint"), SpawnPoint);
         var platform = At(Make("MiniPlatform"), new Vector3(0, 0.25f, 0));

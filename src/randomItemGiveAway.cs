@@ -100,8 +100,6 @@ public class randomItemGiveAway : MonoBehaviour
 		randPerc = Random.Range (0, 100);
 		for (int i = 0; i < randomItem; i++) {
 			randPerc = Random.Range (0, 100);
-			// A roll of exactly 70 matches no band and leaves the previous item showing for that
-			// spin.
 			if (randPerc<70) {
 				transform.GetChild (0).gameObject.SetActive (true);
 				transform.GetChild (1).gameObject.SetActive (false);
@@ -112,7 +110,7 @@ public class randomItemGiveAway : MonoBehaviour
 				randomCharac = Random.Range (0, characterTextures.Length);
 				FreeCharacterMaterial.mainTexture = characterTextures [randomCharac];				
 			}
-			if (randPerc>=71 && randPerc<=80) {
+			if (randPerc>=70 && randPerc<=80) {
 				transform.GetChild (0).gameObject.SetActive (false);
 				transform.GetChild (1).gameObject.SetActive (true);
 				transform.GetChild (2).gameObject.SetActive (false);

@@ -43,7 +43,7 @@ public class switchcamera : MonoBehaviour
         mult = 0;
         cam1.GetComponent<AudioListener>().enabled = true;
         cam1.GetComponent<Camera>().enabled = true;
-        cam1.GetComponent<AudioListener>().enabled = false;
+        cam2.GetComponent<AudioListener>().enabled = false;
         cam2.GetComponent<Camera>().enabled = false;
         StartCoroutine(lookforHat());
     }
