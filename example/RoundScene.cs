@@ -90,6 +90,7 @@ public static class RoundScene
     }
 
     static Texture Blank(string name) => new Texture { name = name };
+    static AudioClip Clip(string name) => new AudioClip { name = name };
 
     static GameObject Effect(string name) => EngineHost.MakePrefab(Make(name, null, typeof(ParticleSystem)));
 
@@ -121,18 +122,18 @@ public static class RoundScene
             Accessory(Make("Shoes_" + side, lowerLeg).transform, "Sneaker").AddComponent<yardSaleColl>().theBreakForce = 40;
         }
 
-        var clip = new AudioClip();
         body.gameObject.AddComponent<AudioSource>();
         var scoring = body.gameObject.AddComponent<points>();
         (scoring.greenEmit, scoring.lYellowEmit, scoring.rYellowEmit, scoring.lRedEmit, scoring.rRedEmit) =
             (Blank("GreenEmit"), Blank("LeftYellowEmit"), Blank("RightYellowEmit"), Blank("LeftRedEmit"), Blank("RightRedEmit"));
         scoring.fgMaterial = glow;
-        scoring.singlePointSound = scoring.bullseyePointSound = scoring.cheerPointSound = clip;
+        (scoring.singlePointSound, scoring.bullseyePointSound, scoring.cheerPointSound) = (Clip("SinglePoint"), Clip("BullseyePoint"), Clip("Cheer"));
         var sounds = body.gameObject.AddComponent<bouncy>();
         sounds.impact = Effect("ImpactEffect");
         sounds.waterImpact = Effect("WaterSplash");
-        sounds.punchClip = sounds.waterSound = sounds.fgSound = sounds.crashSoft = sounds.crashHard = clip;
-        sounds.gruntSoft = sounds.gruntHard = sounds.gruntMedium = clip;
+        (sounds.punchClip, sounds.waterSound, sounds.fgSound, sounds.crashSoft, sounds.crashHard) =
+            (Clip("Punch"), Clip("Splash"), Clip("FieldGoal"), Clip("CrashSoft"), Clip("CrashHard"));
+        (sounds.gruntSoft, sounds.gruntHard, sounds.gruntMedium) = (Clip("GruntSoft"), Clip("GruntHard"), Clip("GruntMedium"));
         body.gameObject.AddComponent<wind>();
         return prefab;
     }
@@ -206,7 +207,6 @@ public static class RoundScene
     {
         var bullseye = new Material { name = "Bullseye" };
         var green = new Material { name = "Green" };
-        var clip = new AudioClip();
 
         new GameObject("GameCenterBT", typeof(GameCenterStandIn));
         new GameObject("Ads_Handler", typeof(AdsStandIn));
@@ -265,7 +265,7 @@ public static class RoundScene
         var menu = Make("Script_Controller", null, typeof(AudioSource)).AddComponent<popButton>();
         Transform over = gameOverCanvas.transform;
         menu.adsTaltaren = adsTaltaren;
-        menu.woosh = clip;
+        menu.woosh = Clip("Woosh");
         menu.myGameObject1 = Panel("ScorePanel", over, new Vector3(-800, 300, 0));
         menu.myGameObject2 = Panel("BestPanel", over, new Vector3(-800, 150, 0));
         menu.myGameObject3 = Panel("CreditsPanel", over, new Vector3(-800, 0, 0));

@@ -88,7 +88,7 @@ namespace UnityEngine
             get
             {
                 Vector3 r = this * Vector3.right, u = this * Vector3.up, f = this * Vector3.forward;
-                float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)), ey, ez;
+                float ex = (float)Math.Atan2(-f.y, Math.Sqrt(f.x * f.x + f.z * f.z)), ey, ez;
                 if (Math.Abs(f.y) < 0.9999f)
                 {
                     ey = (float)Math.Atan2(f.x, f.z);
