@@ -84,19 +84,11 @@ namespace UnityEngine
         public bool enabled = true;
         public Material[] materials = new Material[0];
         public int sortingOrder;
-        public Material material
-        {
-            get => materials.Length > 0 ? materials[0] : null;
-            set => materials = new[] { value };
-        }
     }
 
     public class MeshRenderer : Renderer { }
 
-    public class SkinnedMeshRenderer : Renderer
-    {
-        public Mesh sharedMesh;
-    }
+    public class SkinnedMeshRenderer : Renderer { }
 
     public class Cloth : Component
     {

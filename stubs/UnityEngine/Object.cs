@@ -38,7 +38,6 @@ namespace UnityEngine
 
         /// <summary>Removes the object at the end of the frame: a GameObject with its children, a component alone.</summary>
         public static void Destroy(Object obj) { if (obj) Scene.pendingDestroy.Add(obj); }
-        public static void Destroy(Object obj, float t) => Destroy(obj);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -46,12 +45,6 @@ namespace UnityEngine
             GameObject copy = Scene.Copy(source, position, rotation);
             if (original is Component c) return (T)(Object)copy.GetComponent(c.GetType());
             return (T)(Object)copy;
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            return Instantiate(original, source.transform.position, source.transform.rotation);
         }
     }
 
@@ -62,8 +55,6 @@ namespace UnityEngine
         [NonSerialized] bool active = true;
         public string tag = "Untagged";
         public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -143,7 +134,6 @@ namespace UnityEngine
         public string tag { get => owner.tag; set => owner.tag = value; }
         public T GetComponent<T>() where T : class => owner.GetComponent<T>();
         public Component GetComponent(Type type) => owner.GetComponent(type);
-        public T[] GetComponents<T>() where T : class => owner.GetComponents<T>();
         public void SendMessage(string methodName) => owner.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
     }
@@ -164,7 +154,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => isEnabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

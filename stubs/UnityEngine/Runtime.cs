@@ -56,7 +56,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition => pointer;
         public static bool GetMouseButtonDown(int button) => button == 0 && downThisFrame;
-        public static bool GetMouseButtonUp(int button) => button == 0 && upThisFrame;
         public static bool GetMouseButton(int button) => button == 0 && pointerDown;
 
         public static float GetAxis(string axisName) =>
@@ -89,7 +88,6 @@ namespace UnityEngine
         public static void DeleteAll() => values.Clear();
         public static void SetInt(string key, int value) => values[key] = value;
         public static void SetFloat(string key, float value) => values[key] = value;
-        public static void SetString(string key, string value) => values[key] = value;
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
@@ -171,12 +169,6 @@ namespace UnityEngine
         }
 
         public static void ReleaseKey(KeyCode key) => Input.keysUpNext.Add(key);
-
-        public static void SetScreen(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
 
         /// <summary>Takes the object out of the scene: Find and the loop skip it, Instantiate copies it.</summary>
         public static GameObject MakePrefab(GameObject go)

@@ -6,23 +6,14 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>J8: the sounds and effects of a landing, the goal posts and the small effect scripts.</summary>
-    public class EffectsTests
+    public class EffectsTests : InRoundScene
     {
-        public EffectsTests() => EngineHost.Reset(echoLog: false);
+        public EffectsTests() => mainCamera.SendMessage("adjustWind", "0");
 
-        static GameObject mainCamera => GameObject.Find("Main Camera");
-        static Rigidbody Body => GameObject.Find("Body_jnt").GetComponent<Rigidbody>();
         static AudioSource Voice => GameObject.Find("Spine_jnt").GetComponent<AudioSource>();
 
-        static void LoadRound()
-        {
-            RoundScene.Load();
-            EngineHost.Step();
-            mainCamera.SendMessage("adjustWind", "0");
-        }
-
         /// <summary>The buddy made physical and sent from a point with a velocity.</summary>
-        static Rigidbody Launch(Vector3 at, Vector3 velocity)
+        Rigidbody Launch(Vector3 at, Vector3 velocity)
         {
             mainCamera.SendMessage("enablingRagdoll");
             var body = Body;
@@ -31,7 +22,7 @@ namespace Game.Tests
             return body;
         }
 
-        static void NewBuddy()
+        void NewBuddy()
         {
             mainCamera.SendMessage("resetPlayer");
             EngineHost.Step();
@@ -40,7 +31,6 @@ namespace Game.Tests
         [Fact]
         public void EffectsJob_AHardLandingOnTheIslandPunchesGruntsAndLeavesAnImpact()
         {
-            LoadRound();
             var body = Body;
             var sound = body.GetComponent<AudioSource>();
             Round.Swipe(Round.PixelOf(body.transform.position), 0, 180);
@@ -62,7 +52,6 @@ namespace Game.Tests
         [Fact]
         public void ImpactSoundsFollowTheSpeedAndStopAfterTheWater()
         {
-            LoadRound();
             var soft = Launch(RoundScene.IslandCentre + new Vector3(0, 1.3f, 0), new Vector3(0, -3, 0));
             soft.useGravity = false;
             var sound = soft.GetComponent<AudioSource>();
@@ -102,7 +91,6 @@ namespace Game.Tests
         [Fact]
         public void FieldGoalZonesSoundOnceWithTheirPitch()
         {
-            LoadRound();
             var goal = GameObject.Find("FieldGoal").transform;
             var body = Launch(goal.Find("5-Points").position, Vector3.zero);
             body.useGravity = false;
@@ -122,7 +110,6 @@ namespace Game.Tests
         [Fact]
         public void GoalPostsRingWithTheHitOnceASecond()
         {
-            LoadRound();
             var post = GameObject.FindGameObjectsWithTag("Untagged").First(o => o.name == "GoalPost");
             var sound = post.GetComponent<AudioSource>();
             mainCamera.SendMessage("enablingRagdoll");
@@ -149,7 +136,6 @@ namespace Game.Tests
         [Fact]
         public void EffectScriptsSetWhatTheyComputeAtTheirTimes()
         {
-            LoadRound();
             var music = GameObject.Find("Music");
             music.SendMessage("fadeOutAudio");
             EngineHost.Run(1);

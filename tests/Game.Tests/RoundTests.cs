@@ -6,23 +6,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>J2-J6 from their start in the example's round scene: scoring, the end of a round, modes, TNT and wind.</summary>
-    public class RoundTests
+    public class RoundTests : InRoundScene
     {
-        readonly GameObject mainCamera, collect;
-
-        public RoundTests()
-        {
-            EngineHost.Reset(echoLog: false);
-            basketballThrow_TouchY.TNTMode = false;
-            RoundScene.Load();
-            EngineHost.Step();
-            mainCamera = GameObject.Find("Main Camera");
-            collect = GameObject.Find("PointsCollect");
-        }
-
-        static Rigidbody Body => GameObject.Find("Body_jnt").GetComponent<Rigidbody>();
-        static bool Logged(string line) => EngineHost.Log.Contains(line);
-
         /// <summary>The default flick, without wind, lands near the island's centre.</summary>
         Round.Outcome Bullseye()
         {
@@ -136,30 +121,15 @@ namespace Game.Tests
 namespace Game.Tests
 {
     /// <summary>The rules under J2-J6: zones, streaks, credits, time bands, modes, barrels and wind.</summary>
-    public class RoundRulesTests
+    public class RoundRulesTests : InRoundScene
     {
-        readonly GameObject mainCamera, collect;
-        readonly pointsCollect score;
-
-        public RoundRulesTests()
-        {
-            EngineHost.Reset(echoLog: false);
-            basketballThrow_TouchY.TNTMode = false;
-            RoundScene.Load();
-            EngineHost.Step();
-            mainCamera = GameObject.Find("Main Camera");
-            collect = GameObject.Find("PointsCollect");
-            score = collect.GetComponent<pointsCollect>();
-        }
-
-        static bool Logged(string line) => EngineHost.Log.Contains(line);
+        pointsCollect score => collect.GetComponent<pointsCollect>();
 
         /// <summary>The buddy made physical, as a grab does, and put at a point, falling as if thrown there.</summary>
         Rigidbody Drop(Vector3 at)
         {
             mainCamera.SendMessage("enablingRagdoll");
-            var body = GameObject.Find("Body_jnt").GetComponent<Rigidbody>();
-            return Move(body, at);
+            return Move(Body, at);
         }
 
         static Rigidbody Move(Rigidbody body, Vector3 at)

@@ -145,7 +145,7 @@ namespace Game.Tests
                 EngineHost.Step(2);
             }
             var hat = Item(Head + "/Hat_jnt");
-            var hatJoint = Assert.Single(hat.GetComponents<FixedJoint>());
+            var hatJoint = Assert.Single(hat.gameObject.GetComponents<FixedJoint>());
             Assert.Equal(40, hatJoint.breakForce);
             Assert.Same(Item(Head).GetComponent<Rigidbody>(), hatJoint.connectedBody);
             Assert.False(hat.GetComponent<Collider>().isTrigger);

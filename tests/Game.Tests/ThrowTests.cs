@@ -4,18 +4,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>J1 with basketballThrow_TouchY in the example's round scene.</summary>
-    public class ThrowTests
-    {
-        public ThrowTests()
-        {
-            EngineHost.Reset(echoLog: false);
-            basketballThrow_TouchY.TNTMode = false;
-            RoundScene.Load();
-            EngineHost.Step();
-        }
-
-        static Rigidbody Body => GameObject.Find("Body_jnt").GetComponent<Rigidbody>();
-        static Vector2 BodyPixel => Round.PixelOf(Body.transform.position);
+    public class ThrowTests : InRoundScene
+    {        static Vector2 BodyPixel => Round.PixelOf(Body.transform.position);
 
         /// <summary>The body's velocity once the forces of the release have been applied.</summary>
         static Vector3 Launch(float dx, float dy)
@@ -73,13 +63,12 @@ namespace Game.Tests
         {
             Vector3 v = Launch(0, -200);
             Assert.Equal("Throw Speed: (0.00, 0.00)", Round.TextOf("throwSpeed"));
-            Assert.True(v.y <= 0 && Mathf.Abs(v.z) < 1e-3f);
+            Assert.True(v.y <= 0 && System.Math.Abs(v.z) < 1e-3f);
         }
 
         [Fact]
         public void AboveTwoThousandTheForwardForceIsTheStoredZPower()
         {
-            var mainCamera = GameObject.Find("Main Camera");
             mainCamera.SendMessage("zPowerFunc", "30000");
             Vector3 fast = Launch(0, 300);
             Assert.Equal(30000 * Time.fixedDeltaTime / Body.mass, fast.z, 3);
@@ -93,7 +82,6 @@ namespace Game.Tests
         [Fact]
         public void TuningHooksAreSavedAndTheNextThrowUsesThem()
         {
-            var mainCamera = GameObject.Find("Main Camera");
             mainCamera.SendMessage("adjustSensitivity", "50");
             mainCamera.SendMessage("adjustmaxVelocity", "600");
             mainCamera.SendMessage("adjustWind", "12.5");
@@ -111,7 +99,6 @@ namespace Game.Tests
         [Fact]
         public void ResetSpawnsANewBuddyAndGameOverResetShowsTheTutorial()
         {
-            var mainCamera = GameObject.Find("Main Camera");
             var oldPlayer = GameObject.Find("Player");
             Launch(0, 200);
             mainCamera.SendMessage("resetPlayerGameOver");
