@@ -26,6 +26,7 @@ namespace Game.Tests
             Assert.Equal("5", Round.TextOf("PointsTXT"));
             Assert.Equal("BULLSEYE 1X", Round.TextOf("PointsEffectTXT"));
             Assert.True(Logged("GameCenterBT: bullseyeAchievement"));
+            Assert.True(Logged("Coroutine for reset stopped"));
         }
 
         [Fact]
@@ -106,8 +107,14 @@ namespace Game.Tests
             var windDirection = GameObject.Find("Wind").transform;
             Assert.Contains(System.Math.Round(windDirection.eulerAngles.y), new[] { 90.0, 270.0 });
             Assert.Equal(wind.windMPH + " MPH", Round.TextOf("WindTxt"));
+            var arrow = GameObject.Find("WindUI");
             EngineHost.Run(1.3f);
-            Assert.Equal(windDirection.eulerAngles.y, GameObject.Find("WindUI").transform.localEulerAngles.z, 1);
+            Assert.Equal(windDirection.eulerAngles.y, arrow.transform.localEulerAngles.z, 1);
+            arrow.SendMessage("animateArrow");
+            EngineHost.Run(1.3f);
+            Assert.Equal(new Vector3(0, -85, 0), arrow.transform.localPosition);
+            Assert.Equal(new Vector3(0, -15, 0), GameObject.Find("WindTxt").transform.localPosition);
+            Assert.Equal(1, arrow.GetComponent<AudioSource>().plays);
 
             var body = Body;
             Round.Swipe(Round.PixelOf(body.transform.position), 0, 180);

@@ -113,6 +113,9 @@ namespace Game.Tests
             Assert.False(tutorial.enabled);
             EngineHost.Run(2.1f);
             Assert.True(tutorial.enabled);
+            EngineHost.Pointer(10, 10, true);
+            EngineHost.Step();
+            Assert.False(tutorial.enabled);
 
             mainCamera.SendMessage("enableTNTMode");
             Assert.True(basketballThrow_TouchY.TNTMode);
