@@ -6,6 +6,7 @@ public static class Round
 {
     public enum Outcome { Missed, Reset, GameOver, StillRunning }
 
+    /// <summary>The thrower: the first script on Main Camera, as RoundScene puts it there.</summary>
     public static Behaviour Thrower => (Behaviour)GameObject.Find("Main Camera").GetComponents<MonoBehaviour>()[0];
     public static bool GameIsOver => GameObject.Find("NewGameOverCanvas").GetComponent<Canvas>().enabled;
     public static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;

@@ -112,7 +112,7 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        internal static void FlushDestroys()
+        static void FlushDestroys()
         {
             var list = pendingDestroy.ToArray();
             pendingDestroy.Clear();
