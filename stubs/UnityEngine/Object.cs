@@ -39,13 +39,8 @@ namespace UnityEngine
         /// <summary>Removes the object at the end of the frame: a GameObject with its children, a component alone.</summary>
         public static void Destroy(Object obj) { if (obj) Scene.pendingDestroy.Add(obj); }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            GameObject copy = Scene.Copy(source, position, rotation);
-            if (original is Component c) return (T)(Object)copy.GetComponent(c.GetType());
-            return (T)(Object)copy;
-        }
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) =>
+            Scene.Copy(original, position, rotation);
     }
 
     public class GameObject : Object

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public enum LeanTweenType { linear, easeOutSine, easeOutExpo, easeOutElastic, easeInOutElastic }
@@ -126,7 +125,7 @@ public static class iTween
         bool world = (args["space"] as string) == "world";
         var turn = new Vector3(Number(args, "x", 0), Number(args, "y", 0), Number(args, "z", 0)) * 360f;
         Quaternion begin = Quaternion.identity;
-        var d = Add(go, args, () => { begin = world ? t.rotation : t.localRotation; return Vector3.zero; }, v =>
+        Add(go, args, () => { begin = world ? t.rotation : t.localRotation; return Vector3.zero; }, v =>
         {
             if (world) t.rotation = Quaternion.Euler(v) * begin;
             else t.localRotation = begin * Quaternion.Euler(v);
