@@ -327,7 +327,7 @@ public class points : MonoBehaviour
 						
                     }
                     if(coll.gameObject.tag == "3pointfg") {
-                        kh = 2;
+                        kh = 3;
                         if(coll.gameObject.name == "3-Points_Right") {
                             fgMaterial.SetTexture ("_MKGlowTex", rYellowEmit);
                             fgMaterial.SetColor("_MKGlowTexColor", new Color(1f, 1f, 0f, 0.45f));

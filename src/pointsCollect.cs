@@ -152,7 +152,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             this.timeUI.text = System.String.Format("{00:00}:{1:00}:{2:00}", min, sec, fraction);
         }
 
-        if (UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.J))
+        if (this.startKegTimer && UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.J))
         {
             StartCoroutine(this.endGamePong());
         }
@@ -230,7 +230,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
                 g.name = "KegCups";
                 this.startKegTimer = true;
                 this.starttime = UnityEngine.Time.time;
-                // The cup count is not reset here; resetKegCups is what zeroes scoredCups.
+                this.scoredCups = 0;
                 this.cupsLeftUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.cupsLeft, ": "), 10 - this.scoredCups);
             }
         }

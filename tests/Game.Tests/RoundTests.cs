@@ -63,6 +63,9 @@ namespace Game.Tests
             Assert.Equal("Green", island.GetComponent<MeshRenderer>().materials[0].name);
             Assert.NotNull(GameObject.Find("KegCups"));
             Assert.Equal(": 10", Round.TextOf("CupsLeftTXT"));
+            collect.SendMessage("cupScored");
+            collect.SendMessage("resetKegCups");
+            Assert.Equal(": 10", Round.TextOf("CupsLeftTXT"));
             float heading = island.transform.eulerAngles.y;
             EngineHost.FrameTime = 0.25f;
             EngineHost.Run(75.5f);
@@ -170,7 +173,7 @@ namespace Game.Tests
             EngineHost.Step(2);
             Assert.Equal("LeftYellowEmit", GlowOf(body));
             EngineHost.Run(6);
-            Assert.Equal("2", Round.TextOf("PointsTXT"));
+            Assert.Equal("3", Round.TextOf("PointsTXT"));
 
             foreach (var side in new[] { "Left", "Right" })
             {
@@ -268,6 +271,14 @@ namespace Game.Tests
             Assert.Equal(60, CupRoundCredits(150));
             Assert.Equal(20, CupRoundCredits(320));
             Assert.Equal("HI 01:40:05", Round.TextOf("TimeHighScore"));
+
+            // J ends only a running ten-cup round: once it is over, or in another mode, it pays nothing.
+            EngineHost.ReleaseKey(KeyCode.J);
+            EngineHost.Step();
+            collect.SendMessage("whichMode", 0);
+            EngineHost.ReleaseKey(KeyCode.J);
+            EngineHost.Run(8);
+            Assert.Equal(20, PlayerPrefs.GetInt("myCredits"));
         }
 
         [Fact]
@@ -285,9 +296,8 @@ namespace Game.Tests
             EngineHost.Run(1);
             Assert.NotEqual(heading, island.transform.eulerAngles.y);
 
+            // A new ten-cup round counts its ten cups afresh.
             collect.SendMessage("whichMode", 2);
-            Assert.Equal(": 9", Round.TextOf("CupsLeftTXT"));
-            collect.SendMessage("resetKegCups");
             Assert.Equal(": 10", Round.TextOf("CupsLeftTXT"));
         }
 
