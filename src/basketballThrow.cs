@@ -205,9 +205,9 @@ public class basketballThrow : MonoBehaviour
 
                
                 // Only upward mouse motion adds throw speed; dividing by deltaTime turns per-frame
-                // movement into a rate, and a larger "Sensitivity" value lowers it.
+                // movement into a rate, and a larger "Sensitivity" value lowers it; unsaved, it is 1.
                 if (Input.GetAxis("Mouse Y") > 0)
-                    ySense += Input.GetAxis("Mouse Y") / (Time.deltaTime) / PlayerPrefs.GetFloat("Sensitivity");
+                    ySense += Input.GetAxis("Mouse Y") / (Time.deltaTime) / PlayerPrefs.GetFloat("Sensitivity", 1);
                 else
                     ySense = Mathf.Lerp(ySense, 0, Time.deltaTime * 10);
 

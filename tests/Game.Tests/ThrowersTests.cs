@@ -23,7 +23,6 @@ namespace Game.Tests
             mainCamera.SendMessage("adjustY", YPower);
             mainCamera.SendMessage("adjustZ", ZPower);
             mainCamera.SendMessage("adjustSens", YClamp);
-            mainCamera.SendMessage("adjustSensitivity", "1");
             mainCamera.SendMessage("adjustmaxVelocity", "2");
             return (MonoBehaviour)Round.Thrower;
         }
@@ -112,6 +111,14 @@ namespace Game.Tests
             v = Throw(Body);
             Assert.Equal(YClamp * ZPower * Time.fixedDeltaTime / Body.mass, v.z, 3);
             Assert.Equal("Throw Speed: 4.00", Round.TextOf("throwSpeed"));
+
+            // With no Sensitivity saved the speed counts as it is, under a clamp it does not reach.
+            mainCamera.SendMessage("resetPlayer");
+            EngineHost.Step();
+            mainCamera.SendMessage("adjustSens", 10000f);
+            Throw(Body);
+            // Five frames of Mouse Y 3 over 0.02 s: about 750.
+            Assert.InRange(float.Parse(Round.TextOf("throwSpeed").Substring(13), System.Globalization.CultureInfo.InvariantCulture), 740, 760);
         }
 
         [Fact]
