@@ -83,7 +83,8 @@ public class basketballThrow_Touch : MonoBehaviour
 		// Only reacts at normal speed, so a pause that sets timeScale to 0 blocks new grabs.
 		if (Time.timeScale == 1f)
 		{
-			if (Input.touchCount < 1)
+			// One drag a touch: it starts only in the frame the finger comes down.
+			if (Input.touchCount < 1 || Input.GetTouch(0).phase != TouchPhase.Began)
 			{
 				return;
 			}

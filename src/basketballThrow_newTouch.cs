@@ -107,7 +107,8 @@ public class basketballThrow_newTouch : MonoBehaviour
 		// Input is ignored whenever time is paused or scaled.
 		if(Time.timeScale == 1)
 		{
-			if(Input.touchCount < 1)
+			// One drag a touch: it starts only in the frame the finger comes down.
+			if(Input.touchCount < 1 || Input.GetTouch(0).phase != TouchPhase.Began)
 			{
 				return;
 			}

@@ -95,6 +95,21 @@ namespace Game.Tests
             Assert.Equal(flick * ZPower * Time.fixedDeltaTime / Body.mass, Throw(Body).z, 0);
         }
 
+        [Theory]
+        [InlineData(typeof(basketballThrow_Touch))]
+        [InlineData(typeof(basketballThrow_newTouch))]
+        public void AFingerHeldOnTheBodyKeepsOneDragAtItsFirstDepth(Type type)
+        {
+            Load(type);
+            Vector2 at = Round.PixelOf(Body.transform.position);
+            EngineHost.Pointer(at.x, at.y, true);
+            EngineHost.Step();
+            var dragger = GameObject.Find("Rigidbody dragger").transform;
+            float depth = Vector3.Distance(dragger.position, Camera.main.transform.position);
+            EngineHost.Step(30);
+            Assert.Equal(depth, Vector3.Distance(dragger.position, Camera.main.transform.position), 2);
+        }
+
         [Fact]
         public void OlderThrowersClampTheSwipeByYClampAndScaleItByTheSavedPowers()
         {
