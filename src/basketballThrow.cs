@@ -97,7 +97,7 @@ public class basketballThrow : MonoBehaviour
                 if (attachToCenterOfMass)
                 {
                     // Index 1 is the Body joint set in spawnPlayer; all drag forces act on it.
-                    Vector3 anchor = transform.TransformDirection(ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
+                    Vector3 anchor = ragdoll[1].transform.TransformDirection(ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
                     anchor = springJoint.transform.InverseTransformPoint(anchor);
                     springJoint.anchor = anchor;
                 }

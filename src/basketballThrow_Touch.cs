@@ -117,7 +117,7 @@ public class basketballThrow_Touch : MonoBehaviour
 			{
 				// The anchor is expressed in the dragger's local space, because SpringJoint.anchor
 				// is local to its own body.
-				Vector3 anchor = transform.TransformDirection(ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
+				Vector3 anchor = ragdoll[1].transform.TransformDirection(ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
 				anchor = springJoint.transform.InverseTransformPoint(anchor);
 				springJoint.anchor = anchor;
 			}

@@ -210,7 +210,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 				{
 					// Anchors at the body's centre of mass, worked out in the dragger's local
 					// space.
-					Vector3 vector = base.transform.TransformDirection(ragdoll[1].centerOfMass + ragdoll[1].transform.position);
+					Vector3 vector = ragdoll[1].transform.TransformDirection(ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
 					vector = springJoint.transform.InverseTransformPoint(vector);
 					springJoint.anchor = vector;
 				}

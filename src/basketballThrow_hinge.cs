@@ -95,7 +95,7 @@ public class basketballThrow_hinge : MonoBehaviour {
 							
 							// ragdoll[1] is the Body_jnt rigidbody; the anchor is converted into
 							// the dragger's local space because HingeJoint.anchor is local.
-							var anchor = transform.TransformDirection (ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
+							var anchor = ragdoll[1].transform.TransformDirection (ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
 							anchor = newHinge.transform.InverseTransformPoint(anchor);
 							newHinge.anchor = anchor;
 						}

@@ -142,7 +142,7 @@ public class basketballThrow_newTouch : MonoBehaviour
 			
 				// The center of mass is found in world space, then converted to the dragger's
 				// local space because SpringJoint.anchor is local.
-				Vector3 anchor = transform.TransformDirection(ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
+				Vector3 anchor = ragdoll[1].transform.TransformDirection(ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
 				anchor = springJoint.transform.InverseTransformPoint(anchor);
 				springJoint.anchor = anchor;
 			}

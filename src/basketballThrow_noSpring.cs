@@ -98,7 +98,7 @@ public class basketballThrow_noSpring : MonoBehaviour
 			this.configurableJoint.transform.position = raycastHit.point;
 			if (this.attachToCenterOfMass)
 			{
-				Vector3 vector = this.transform.TransformDirection(this.ragdoll[1].centerOfMass) + this.ragdoll[1].transform.position;
+				Vector3 vector = this.ragdoll[1].transform.TransformDirection(this.ragdoll[1].centerOfMass) + this.ragdoll[1].transform.position;
 				vector = this.configurableJoint.transform.InverseTransformPoint(vector);
 				this.configurableJoint.anchor = vector;
 			}

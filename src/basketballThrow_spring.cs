@@ -113,7 +113,7 @@ public class basketballThrow_spring : MonoBehaviour {
 			if(attachToCenterOfMass) {
 				// Only used when attachToCenterOfMass is set; the anchor is turned into the
 				// dragger's local space, which is what SpringJoint.anchor expects.
-				var anchor = transform.TransformDirection(ragdoll[1].centerOfMass + ragdoll[1].transform.position);
+				var anchor = ragdoll[1].transform.TransformDirection(ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
 				anchor = springJoint.transform.InverseTransformPoint(anchor);
 				springJoint.anchor = anchor;
 			}

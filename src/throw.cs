@@ -79,7 +79,7 @@ public class @throw : MonoBehaviour
         }
         // The hit body's centre of mass is taken to world space, then converted into the dragger's
         // local space, so the spring pulls at that point rather than at the ray hit.
-        Vector3 localAnchor = transform.TransformDirection(hit.rigidbody.centerOfMass) + hit.rigidbody.transform.position; //This gets the center of mass of the rigidbody and converts it to a local anchor for the spring joint
+        Vector3 localAnchor = hit.rigidbody.transform.TransformDirection(hit.rigidbody.centerOfMass) + hit.rigidbody.transform.position; //This gets the center of mass of the rigidbody and converts it to a local anchor for the spring joint
         localAnchor = springJoint.transform.InverseTransformPoint(localAnchor); //Finally converts the position to local (for use with local objects)
         springJoint.anchor = localAnchor;
 

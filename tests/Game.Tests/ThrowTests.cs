@@ -34,6 +34,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WithAttachToCenterOfMassTheSpringHoldsTheBodysCentreOfMass()
+        {
+            ((basketballThrow_TouchY)Round.Thrower).attachToCenterOfMass = true;
+            // The thrower's camera turned from the body, so its transform would misplace the centre.
+            mainCamera.transform.rotation = Quaternion.Euler(10, 20, 0);
+            var body = Body;
+            body.centerOfMass = new Vector3(0, 0.2f, 0.1f);
+            EngineHost.Pointer(BodyPixel.x, BodyPixel.y, true);
+            EngineHost.Step();
+            var joint = GameObject.Find("Rigidbody dragger").GetComponent<SpringJoint>();
+            Vector3 centre = body.transform.position + body.transform.rotation * body.centerOfMass;
+            Assert.Equal(0, Vector3.Distance(centre, joint.transform.TransformPoint(joint.anchor)), 3);
+        }
+
+        [Fact]
         public void PressOffTheBodyOrOnCamColliderGrabsNothing()
         {
             Round.Swipe(new Vector2(20, 20), 0, 200);
