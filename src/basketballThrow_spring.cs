@@ -71,7 +71,7 @@ public class basketballThrow_spring : MonoBehaviour {
 		startRot = transform.localEulerAngles;
 	}
 	
-	public void FixedUpdate () {
+	public void Update () {
 		// Grabbing is only possible while time runs at normal speed, so a paused or slowed game
 		// ignores clicks.
 		if (Time.timeScale == 1) {

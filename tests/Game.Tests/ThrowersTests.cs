@@ -16,7 +16,7 @@ namespace Game.Tests
         MonoBehaviour Load(Type thrower)
         {
             RoundScene.Load(thrower);
-            // One physics step a frame, so that basketballThrow_spring, which reads the press in FixedUpdate, sees it.
+            // One physics step a frame.
             EngineHost.FrameTime = Time.fixedDeltaTime;
             EngineHost.Step();
             mainCamera = GameObject.Find("Main Camera");
@@ -142,7 +142,13 @@ namespace Game.Tests
             var spring = (basketballThrow_spring)Load(typeof(basketballThrow_spring));
             (spring.spring, spring.damper) = (20000, 500);
             var body = Body;
-            Round.Swipe(Round.PixelOf(body.transform.position), 0, 180);
+            // The press comes in a frame without a physics step.
+            Vector2 at = Round.PixelOf(body.transform.position);
+            EngineHost.FrameTime = Time.fixedDeltaTime / 2;
+            EngineHost.Pointer(at.x, at.y, true);
+            EngineHost.Step();
+            EngineHost.FrameTime = Time.fixedDeltaTime;
+            Round.Swipe(at, 0, 180);
             Assert.Equal(2f, body.velocity.y, 3);
             Assert.True(body.velocity.z <= 1.5f);
         }
