@@ -60,7 +60,7 @@ public class bouncy : MonoBehaviour {
 			
 
 		
-		if(coll.gameObject.tag == "island"){
+		if(coll.gameObject.tag == "island" || coll.gameObject.tag == "cup"){
 			
 			if (coll.gameObject.tag == "island" || coll.gameObject.tag == "cup") {
 				GetComponent<AudioSource>().pitch = Random.Range (lowPitchRange,highPitchRange);

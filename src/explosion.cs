@@ -23,12 +23,12 @@ public class explosion : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Any body part tagged mainBody or rigidbody sets it off; every such rigidbody in range is
-	/// pushed.
+	/// The first body part tagged mainBody or rigidbody sets it off; every such rigidbody in range
+	/// is pushed once.
 	/// </summary>
 	public virtual void OnTriggerEnter(Collider coll)
 	{
-		if (coll.tag == "mainBody" || coll.tag == "rigidbody")
+		if ((coll.tag == "mainBody" || coll.tag == "rigidbody") && hit < 1)
 		{
 			zoomcamera.zoomCamBool = false;
 			GameObject actionManager = GameObject.Find("GameCenterBT");
