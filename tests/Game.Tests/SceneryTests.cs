@@ -132,7 +132,7 @@ namespace Game.Tests
             EngineHost.Step(2);
             var player = GameObject.Find("Player").transform;
             Transform Item(string path) => player.Find("Root_jnt/Hips_jnt/" + path);
-            const string Head = "Body_jnt/Spine_jnt/Head_jnt/Head", Arm = "Body_jnt/Spine_jnt/LowerArm_";
+            const string Head = "Body_jnt/Spine_jnt/Head_jnt/Head";
             var leftGlove = Item("Body_jnt/Spine_jnt/UpperArm_Left_jnt/LowerArm_Left_jnt/Left_Hand_Acc/Glove");
             Assert.True(leftGlove.gameObject.activeSelf);
             Assert.Equal(0.001f, leftGlove.GetComponent<Rigidbody>().mass);
