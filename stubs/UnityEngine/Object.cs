@@ -1,4 +1,4 @@
-// Unity engine stand-in (not Unity): objects, components, behaviours and their copies (Instantiate).
+// Unity engine stand-in (not Unity): objects, components, behaviours and their messages (SendMessage).
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -282,9 +282,7 @@ namespace UnityEngine
 
         static Collision Hit(Collider other, Collider self, Vector3 relative)
         {
-            var (min, max) = other.Bounds;
-            Vector3 p = self.transform.position;
-            var point = new Vector3(Mathf.Clamp(p.x, min.x, max.x), Mathf.Clamp(p.y, min.y, max.y), Mathf.Clamp(p.z, min.z, max.z));
+            Vector3 point = Closest(other.Bounds, self.transform.position);
             return new Collision
             {
                 gameObject = other.gameObject, transform = other.transform, collider = other,
@@ -337,11 +335,10 @@ namespace UnityEngine
         }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) =>
-            Live().Where(c =>
-            {
-                var (min, max) = c.Bounds;
-                var p = new Vector3(Mathf.Clamp(position.x, min.x, max.x), Mathf.Clamp(position.y, min.y, max.y), Mathf.Clamp(position.z, min.z, max.z));
-                return (p - position).magnitude <= radius;
-            }).ToArray();
+            Live().Where(c => (Closest(c.Bounds, position) - position).magnitude <= radius).ToArray();
+
+        /// <summary>The point of the box nearest to p.</summary>
+        static Vector3 Closest((Vector3 min, Vector3 max) box, Vector3 p) =>
+            new Vector3(Mathf.Clamp(p.x, box.min.x, box.max.x), Mathf.Clamp(p.y, box.min.y, box.max.y), Mathf.Clamp(p.z, box.min.z, box.max.z));
     }
 }
