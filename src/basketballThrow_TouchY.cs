@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityScript.Lang;

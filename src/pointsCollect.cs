@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using System;
 
 /// <summary>
@@ -231,7 +229,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
                 this.startKegTimer = true;
                 this.starttime = UnityEngine.Time.time;
                 this.scoredCups = 0;
-                this.cupsLeftUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.cupsLeft, ": "), 10 - this.scoredCups);
+                this.cupsLeftUI.text = this.cupsLeft + ": " + (10 - this.scoredCups);
             }
         }
     }
@@ -257,7 +255,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             this.islandMesh.GetComponent<UnityEngine.MeshRenderer>().materials = this.islandGreen;
             g = ((UnityEngine.GameObject) (UnityEngine.Object.Instantiate(this.kegCups, this.kegCupSpawnPos.position, UnityEngine.Quaternion.identity)));
             g.name = "KegCups";
-            this.cupsLeftUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.cupsLeft, ": "), 10 - this.scoredCups);
+            this.cupsLeftUI.text = this.cupsLeft + ": " + (10 - this.scoredCups);
             this.startKegTimer = true;
             this.starttime = UnityEngine.Time.time;
         }
@@ -290,7 +288,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             // resets it for the new move.
             this.levelTNTTxt.transform.localPosition = new UnityEngine.Vector3(- 625, 0, 0);
             this.levelTNTTxt.gameObject.SetActive(true);
-            this.levelTNTTxt.gameObject.GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(levelString, " "), currentTNTLvl);
+            this.levelTNTTxt.gameObject.GetComponent<UnityEngine.UI.Text>().text = levelString + " " + currentTNTLvl;
 
             // Fires only on reaching exactly level 12, so the achievement is sent once per run.
             if (currentTNTLvl == 12)
@@ -316,7 +314,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             this.levelTNTTxt.gameObject.SetActive(false);
             this.levelTNTTxt.transform.localPosition = new UnityEngine.Vector3(- 625, 0, 0);
             this.levelTNTTxt.gameObject.SetActive(true);
-            this.levelTNTTxt.gameObject.GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(levelString, " "), currentTNTLvl);
+            this.levelTNTTxt.gameObject.GetComponent<UnityEngine.UI.Text>().text = levelString + " " + currentTNTLvl;
             LeanTween.move(this.levelTNTTxt, new UnityEngine.Vector3(625, 0, 0), 1.25f);
         }
     }
@@ -405,7 +403,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             {
 
                 highScore.GetComponent<UnityEngine.UI.Text>().enabled = true;
-                highScore.GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition("HI ", UnityEngine.PlayerPrefs.GetInt("highscore").ToString("f0"));
+                highScore.GetComponent<UnityEngine.UI.Text>().text = "HI " + UnityEngine.PlayerPrefs.GetInt("highscore").ToString("f0");
             }
         }
 
@@ -425,7 +423,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             if (highScore != null)
             {
                 highScore.GetComponent<UnityEngine.UI.Text>().enabled = true;
-                highScore.GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition("HI ", UnityEngine.PlayerPrefs.GetInt("highscoreTNT").ToString("f0"));
+                highScore.GetComponent<UnityEngine.UI.Text>().text = "HI " + UnityEngine.PlayerPrefs.GetInt("highscoreTNT").ToString("f0");
             }
         }
 
@@ -446,7 +444,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             if (highScore != null)
             {
                 highScore.GetComponent<UnityEngine.UI.Text>().enabled = true;
-                highScore.GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition("HI ", UnityEngine.PlayerPrefs.GetInt("highscoreFG").ToString("f0"));
+                highScore.GetComponent<UnityEngine.UI.Text>().text = "HI " + UnityEngine.PlayerPrefs.GetInt("highscoreFG").ToString("f0");
             }
         }
 
@@ -510,7 +508,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
     public virtual void cupScored()
     {
         ++this.scoredCups;
-        this.cupsLeftUI.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.cupsLeft, ": "), 10 - this.scoredCups);
+        this.cupsLeftUI.text = this.cupsLeft + ": " + (10 - this.scoredCups);
         print("Destroyed Cup");
 
         if ( this.scoredCups >= 10 )
@@ -561,7 +559,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             highScore3.GetComponent<UnityEngine.UI.Text>().enabled = true;
             System.String highScoreTimeString;
             highScoreTimeString = System.String.Format("{00:00}:{1:00}:{2:00}", UnityEngine.PlayerPrefs.GetFloat("hiMin"), UnityEngine.PlayerPrefs.GetFloat("hiSec"), UnityEngine.PlayerPrefs.GetFloat("hiFraction"));
-            highScore3.GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition("HI ", highScoreTimeString);
+            highScore3.GetComponent<UnityEngine.UI.Text>().text = "HI " + highScoreTimeString;
         }
 
         UnityEngine.GameObject gameCenter;

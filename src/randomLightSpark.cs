@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Boo.Lang;
 using System;
 
 /// <summary>

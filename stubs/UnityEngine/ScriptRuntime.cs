@@ -1,15 +1,6 @@
-// Stand-in for Unity's script runtime helpers (not their code): the calls that the scripts make.
+// Stand-in for Unity's script runtime helper (not its code): the call that the scripts make.
 using System;
 using System.Globalization;
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        /// <summary>The + of two values, at least one a string: they are joined as text.</summary>
-        public static string op_Addition(string lhs, object rhs) => lhs + Convert.ToString(rhs, CultureInfo.InvariantCulture);
-    }
-}
 
 namespace UnityScript.Lang
 {
