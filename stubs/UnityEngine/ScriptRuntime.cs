@@ -1,5 +1,4 @@
 // Stand-in for Unity's script runtime helper (not its code): the call that the scripts make.
-using System;
 using System.Globalization;
 
 namespace UnityScript.Lang
