@@ -33,7 +33,7 @@ private bool spawnTrigger ;
 			spawnTrigger = true;
 			
 			int randomInt = UnityEngine.Random.Range(0, transform.childCount);
-			GameObject gullSpawn =UnityEngine.Object.Instantiate(gull, transform.GetChild(randomInt).transform.position, Quaternion.Euler(0 , -90, 0)) as GameObject;
+			GameObject gullSpawn =Instantiate(gull, transform.GetChild(randomInt).transform.position, Quaternion.Euler(0 , -90, 0));
 			gullSpawn.transform.parent = birdParent.transform;
 			
 			yield return new WaitForSeconds(UnityEngine.Random.Range(4, 8));

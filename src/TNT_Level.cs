@@ -53,7 +53,7 @@ public Transform islandParent;
 						// centre.
 						Vector3 randomTNT = UnityEngine.Random.insideUnitSphere * 26.2f * scaleTNT;
 						Vector3 tntPos = new Vector3(transform.position.x + randomTNT.x, islandParent.position.y, transform.position.z + randomTNT.z);
-						GameObject tntSpawn = UnityEngine.Object.Instantiate(tnt, tntPos, Quaternion.identity) as GameObject;
+						GameObject tntSpawn = Instantiate(tnt, tntPos, Quaternion.identity);
 						
 						// Barrel size follows the same factor; at scaleTNT 0.5 each axis becomes
 						// about 6.87.

@@ -88,7 +88,7 @@ public class basketballThrow : MonoBehaviour
 					Rigidbody body = go.AddComponent<Rigidbody>();
                     // Heavy and kinematic so the spring moves the ragdoll and not the dragger.
                     body.mass = 500;
-                    springJoint = (SpringJoint) go.AddComponent<SpringJoint>();
+                    springJoint = go.AddComponent<SpringJoint>();
                     body.isKinematic = true;
                 }
 
@@ -305,7 +305,7 @@ public class basketballThrow : MonoBehaviour
     {
         // ragdoll must already hold at least 11 slots, since entries are written by index and
         // never resized.
-        var ragdollspawn = (GameObject)Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
+        var ragdollspawn = Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
         ragdollspawn.name = "Player";
         mainCharacter = ragdollspawn;
         print(mainCharacter.name);

@@ -295,7 +295,7 @@ public class basketballThrow_Touch : MonoBehaviour
 	/// </summary>
 	public virtual void spawnPlayer()
 	{
-		GameObject go = (GameObject)Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
+		GameObject go = Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
 		go.name = "Player";
 		mainCharacter = go;
 		print(mainCharacter.name);

@@ -188,7 +188,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 			RaycastHit hitInfo = default(RaycastHit);
 			// Ignores hits on objects tagged camCollider and hits without a rigidbody; layerMask
 			// leaves out a single layer, so that layer is never grabbed.
-			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hitInfo, 40f, layerMask) && (bool)hitInfo.rigidbody && !(hitInfo.transform.tag == "camCollider"))
+			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hitInfo, 40f, layerMask) && hitInfo.rigidbody && !(hitInfo.transform.tag == "camCollider"))
 			{
 				enablingRagdoll();
 				// Creates the dragger only once and reuses it; its body is kinematic, so the joint
@@ -295,8 +295,8 @@ public class basketballThrow_TouchY : MonoBehaviour
 			if (!(inputCombine.magnitude > PlayerPrefs.GetFloat("startPoFlick")))
 			{
 				startTime = Time.time;
-				float num2 = Input.mousePosition.x / (float)Screen.width;
-				float num3 = Input.mousePosition.y / (float)Screen.height;
+				float num2 = Input.mousePosition.x / Screen.width;
+				float num3 = Input.mousePosition.y / Screen.height;
 				// Normalises the touch to a 750 by 1334 reference screen so flick speed does not
 				// depend on device resolution; a touch at mid-screen maps to (375, 667).
 				startTouchPos = new Vector2(num2 * 750f, num3 * 1334f);
@@ -306,8 +306,8 @@ public class basketballThrow_TouchY : MonoBehaviour
 			if (!(Input.GetAxis("Mouse Y") > 0f))
 			{
 				startTime = Time.time;
-				float num4 = Input.mousePosition.x / (float)Screen.width;
-				float num5 = Input.mousePosition.y / (float)Screen.height;
+				float num4 = Input.mousePosition.x / Screen.width;
+				float num5 = Input.mousePosition.y / Screen.height;
 				startTouchPos = new Vector2(num4 * 750f, num5 * 1334f);
 			}
 			if (!(mouseylock <= 1f))
@@ -329,8 +329,8 @@ public class basketballThrow_TouchY : MonoBehaviour
 			float mousey = PlayerPrefs.GetFloat("yplayerpower");
 			if (springJoint.connectedBody != null)
 			{
-				float num6 = Input.mousePosition.x / (float)Screen.width;
-				float num7 = Input.mousePosition.y / (float)Screen.height;
+				float num6 = Input.mousePosition.x / Screen.width;
+				float num7 = Input.mousePosition.y / Screen.height;
 				endPos = new Vector2(num6 * 750f, num7 * 1334f);
 				flickspeed = endPos - startTouchPos;
 				// Divides by the seconds since the last reset of startTime; a release in the same
@@ -379,7 +379,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 
 	public virtual Camera FindCamera()
 	{
-		if ((bool)Camera.main)
+		if (Camera.main)
 		{
 			return Camera.main;
 		}
@@ -400,7 +400,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 				rigidbody.isKinematic = false;
 				rigidbody.useGravity = true;
 			}
-			if ((bool)headRigid)
+			if (headRigid)
 			{
 				headRigid.isKinematic = false;
 				headRigid.useGravity = true;
@@ -410,7 +410,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 			purchasableheadRigid = GameObject.Find("Purchasable_Hats");
 			for (int j = 0; j < purchasableheadRigid.transform.childCount; j++)
 			{
-				if ((bool)purchasableheadRigid.transform.GetChild(j).GetComponent<Rigidbody>())
+				if (purchasableheadRigid.transform.GetChild(j).GetComponent<Rigidbody>())
 				{
 					purchasableheadRigid.transform.GetChild(j).GetComponent<Rigidbody>().isKinematic = false;
 					purchasableheadRigid.transform.GetChild(j).GetComponent<Rigidbody>().useGravity = true;
@@ -431,7 +431,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 			rightFootRigid = GameObject.Find("Shoes_Right");
 			for (int m = 0; m < rightFootRigid.transform.childCount; m++)
 			{
-				if ((bool)rightFootRigid.transform.GetChild(m).GetComponent<Rigidbody>())
+				if (rightFootRigid.transform.GetChild(m).GetComponent<Rigidbody>())
 				{
 					rightFootRigid.transform.GetChild(m).GetComponent<Rigidbody>().isKinematic = false;
 					rightFootRigid.transform.GetChild(m).GetComponent<Rigidbody>().useGravity = true;
@@ -440,7 +440,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 			leftFootRigid = GameObject.Find("Shoes_Left");
 			for (int n = 0; n < leftFootRigid.transform.childCount; n++)
 			{
-				if ((bool)leftFootRigid.transform.GetChild(n).GetComponent<Rigidbody>())
+				if (leftFootRigid.transform.GetChild(n).GetComponent<Rigidbody>())
 				{
 					leftFootRigid.transform.GetChild(n).GetComponent<Rigidbody>().isKinematic = false;
 					leftFootRigid.transform.GetChild(n).GetComponent<Rigidbody>().useGravity = true;
@@ -452,7 +452,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 	public virtual void spawnPlayer()
 	{
 		// A new instance is named Player and given prefabs reset before its bones are collected.
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
+		GameObject gameObject = Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
 		gameObject.name = "Player";
 		mainCharacter = gameObject;
 		characterPrefsScript.SendMessage("resetScriptStart");

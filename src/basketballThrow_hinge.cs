@@ -290,7 +290,7 @@ public class basketballThrow_hinge : MonoBehaviour {
 
 	}
 	public void spawnPlayer(){
-		var player = (GameObject)Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
+		var player = Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
 		player.name = "Player";
 		mainCharacter = player;
 		print(mainCharacter.name);
@@ -353,7 +353,7 @@ public class basketballThrow_hinge : MonoBehaviour {
 		print(wind.windMPH);
     	for (var i = 0; i < flags.Length; i++) {
             // this controls cloth acceleration...
-            flags[i].GetComponent<Cloth>().externalAcceleration = (windPos.transform.forward * 10) * (float)wind.windMPH;
+            flags[i].GetComponent<Cloth>().externalAcceleration = (windPos.transform.forward * 10) * wind.windMPH;
             // The integer overload of Random.Range gives whole numbers 0 to 14 per axis.
             flags[i].GetComponent<Cloth>().randomAcceleration = new Vector3(Random.Range(0, 15), Random.Range(0, 15), Random.Range(0, 15));
 		}     

@@ -130,9 +130,9 @@ public class basketballThrow_newTouch : MonoBehaviour
 			if (!springJoint) 
 			{
 				GameObject go = new GameObject("Rigidbody dragger");
-				Rigidbody body = go.AddComponent<Rigidbody>() as Rigidbody;
+				Rigidbody body = go.AddComponent<Rigidbody>();
 				body.mass = 500;
-				springJoint = go.AddComponent<SpringJoint>() as SpringJoint;
+				springJoint = go.AddComponent<SpringJoint>();
 				body.isKinematic = true;
 			}
 
@@ -360,24 +360,24 @@ public class basketballThrow_newTouch : MonoBehaviour
 	
 	public void spawnPlayer()
 	{
-		GameObject spawnedObj = (GameObject)Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
+		GameObject spawnedObj = Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
 		spawnedObj.name = "Player";
 		
 		mainCharacter = spawnedObj;
 		
 		// These paths must match the prefab hierarchy. Find returns null on a mismatch, and
 		// GetComponent then throws.
-		ragdoll[0] = spawnedObj.transform.Find("Root_jnt/Hips_jnt").GetComponent<Rigidbody>() as Rigidbody;
-		ragdoll[1] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt").GetComponent<Rigidbody>() as Rigidbody;
-		ragdoll[2] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/Head_jnt/Head").GetComponent<Rigidbody>() as Rigidbody;
-		ragdoll[3] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt").GetComponent<Rigidbody>() as Rigidbody;
-		ragdoll[4] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt/LowerArm_Left_jnt").GetComponent<Rigidbody>() as Rigidbody;
-		ragdoll[5] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt").GetComponent<Rigidbody>() as Rigidbody;
-		ragdoll[6] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt/LowerArm_Right_jnt").GetComponent<Rigidbody>() as Rigidbody;
-		ragdoll[7] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt").GetComponent<Rigidbody>() as Rigidbody;
-		ragdoll[8] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt/LowerLeg_Left_jnt").GetComponent<Rigidbody>() as Rigidbody;
-		ragdoll[9] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/").GetComponent<Rigidbody>() as Rigidbody;
-		ragdoll[10] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/LowerLeg_Right_jnt").GetComponent<Rigidbody>() as Rigidbody;
+		ragdoll[0] = spawnedObj.transform.Find("Root_jnt/Hips_jnt").GetComponent<Rigidbody>();
+		ragdoll[1] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt").GetComponent<Rigidbody>();
+		ragdoll[2] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/Head_jnt/Head").GetComponent<Rigidbody>();
+		ragdoll[3] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[4] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt/LowerArm_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[5] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt").GetComponent<Rigidbody>();
+		ragdoll[6] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt/LowerArm_Right_jnt").GetComponent<Rigidbody>();
+		ragdoll[7] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[8] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt/LowerLeg_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[9] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/").GetComponent<Rigidbody>();
+		ragdoll[10] = spawnedObj.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/LowerLeg_Right_jnt").GetComponent<Rigidbody>();
 		
 		
 		

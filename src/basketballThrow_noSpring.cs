@@ -75,7 +75,7 @@ public class basketballThrow_noSpring : MonoBehaviour
 			}
 			Camera mainCamera = this.FindCamera();
 			RaycastHit raycastHit = default(RaycastHit);
-			if (!Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out raycastHit, (float)220, 9))
+			if (!Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out raycastHit, 220, 9))
 			{
 				return;
 			}
@@ -87,9 +87,9 @@ public class basketballThrow_noSpring : MonoBehaviour
 			if (!this.configurableJoint)
 			{
 				GameObject gameObject = new GameObject("Rigidbody dragger");
-				Rigidbody rigidbody = gameObject.AddComponent<Rigidbody>() as Rigidbody;
+				Rigidbody rigidbody = gameObject.AddComponent<Rigidbody>();
 				rigidbody.mass = this.springMass;
-				this.configurableJoint = (gameObject.AddComponent<ConfigurableJoint>() as ConfigurableJoint);
+				this.configurableJoint = gameObject.AddComponent<ConfigurableJoint>();
 				// The dragger is kinematic, so it follows the positions set each frame and pulls
 				// the ragdoll through the joint without being pushed back.
 				rigidbody.isKinematic = true;
@@ -249,24 +249,24 @@ public class basketballThrow_noSpring : MonoBehaviour
 
 	public virtual void spawnPlayer()
 	{
-		GameObject character = (GameObject)Instantiate(ragdollPrefab,spawnLocation.position,spawnLocation.rotation);
+		GameObject character = Instantiate(ragdollPrefab,spawnLocation.position,spawnLocation.rotation);
 		character.name = "Player";
 		mainCharacter = character;
 		print(mainCharacter.name);
 		// The ragdoll array must already hold at least 11 slots. Index 1, Body_jnt, is the body
 		// every drag, throw and wind message goes to. Each path must exist in the prefab, or Find
 		// returns null and GetComponent throws.
-		ragdoll[0]  = ((Transform)character.transform.Find("Root_jnt/Hips_jnt")).GetComponent<Rigidbody>();
-		ragdoll[1]  = ((Transform)character.transform.Find("Root_jnt/Hips_jnt/Body_jnt")).GetComponent<Rigidbody>();
-		ragdoll[2]  = ((Transform)character.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/Head_jnt/Head")).GetComponent<Rigidbody>();
-		ragdoll[3]  = ((Transform)character.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt")).GetComponent<Rigidbody>();
-		ragdoll[4]  = ((Transform)character.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt/LowerArm_Left_jnt")).GetComponent<Rigidbody>();
-		ragdoll[5]  = ((Transform)character.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt")).GetComponent<Rigidbody>();
-		ragdoll[6]  = ((Transform)character.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt/LowerArm_Right_jnt")).GetComponent<Rigidbody>();
-		ragdoll[7]  = ((Transform)character.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt")).GetComponent<Rigidbody>();
-		ragdoll[8]  = ((Transform)character.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt/LowerLeg_Left_jnt")).GetComponent<Rigidbody>();
-		ragdoll[9]  = ((Transform)character.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/")).GetComponent<Rigidbody>();
-		ragdoll[10] = ((Transform)character.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/LowerLeg_Right_jnt")).GetComponent<Rigidbody>();
+		ragdoll[0]  = character.transform.Find("Root_jnt/Hips_jnt").GetComponent<Rigidbody>();
+		ragdoll[1]  = character.transform.Find("Root_jnt/Hips_jnt/Body_jnt").GetComponent<Rigidbody>();
+		ragdoll[2]  = character.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/Head_jnt/Head").GetComponent<Rigidbody>();
+		ragdoll[3]  = character.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[4]  = character.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt/LowerArm_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[5]  = character.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt").GetComponent<Rigidbody>();
+		ragdoll[6]  = character.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt/LowerArm_Right_jnt").GetComponent<Rigidbody>();
+		ragdoll[7]  = character.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[8]  = character.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt/LowerLeg_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[9]  = character.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/").GetComponent<Rigidbody>();
+		ragdoll[10] = character.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/LowerLeg_Right_jnt").GetComponent<Rigidbody>();
 
 	}
 

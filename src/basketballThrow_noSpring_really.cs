@@ -306,7 +306,7 @@ while(i < ragdoll.Length){
 }
 
 public virtual void spawnPlayer(){
-GameObject temp = Instantiate (ragdollPrefab, spawnLocation.position, spawnLocation.rotation) as GameObject;
+GameObject temp = Instantiate (ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
 temp.name = "Player";
 mainCharacter = temp;
 print(mainCharacter.name);

@@ -281,7 +281,7 @@ public class basketballThrow_spring : MonoBehaviour {
 	/*-----SPAWNS THE PLAYER-----*/
 	
 	public void spawnPlayer() {
-		GameObject spawn = 	(GameObject)Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
+		GameObject spawn = 	Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
 		spawn.name = "Player";
 		mainCharacter = spawn;
 		

@@ -51,7 +51,7 @@ public class bouncy : MonoBehaviour {
 				hits++;
 				if (hits < 2){
 					if (coll.gameObject.name == "islandmesh") {
-						GameObject newImpact = (GameObject)Instantiate(impact, new Vector3(coll.contacts[0].point.x,coll.contacts[0].point.y+0.25f,coll.contacts[0].point.z),Quaternion.identity);
+						GameObject newImpact = Instantiate(impact, new Vector3(coll.contacts[0].point.x,coll.contacts[0].point.y+0.25f,coll.contacts[0].point.z),Quaternion.identity);
 						newImpact.transform.parent = coll.transform;
 					}
 				}
@@ -126,7 +126,7 @@ public class bouncy : MonoBehaviour {
 			// Only the first water entry spawns the splash; its height is fixed, not taken from
 			// the contact point.
 			if(waterhit < 2){
-				GameObject newwaterImpact = (GameObject)Instantiate(waterImpact, new Vector3(transform.position.x,	-21.286f,transform.position.z),Quaternion.identity);
+				GameObject newwaterImpact = Instantiate(waterImpact, new Vector3(transform.position.x,	-21.286f,transform.position.z),Quaternion.identity);
 				GetComponent<AudioSource>().pitch = 1;
 				GetComponent<AudioSource>().PlayOneShot(waterSound, 0.5f);
 				

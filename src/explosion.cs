@@ -44,7 +44,7 @@ public class explosion : MonoBehaviour
 			{
 				if (others[i].tag == "mainBody" || others[i].tag == "rigidbody")
 				{
-					if ((bool)others[i] && (bool)others[i].GetComponent<Rigidbody>())
+					if (others[i] && others[i].GetComponent<Rigidbody>())
 					{
 						// Acceleration mode ignores mass, so light limbs and the heavy torso are
 						// thrown alike.
@@ -55,7 +55,7 @@ public class explosion : MonoBehaviour
 						{
 							hit++;
 							print("EXPLODE!!!");
-							thebigBoomClone = (GameObject)Instantiate(thebigBoom, transform.position, Quaternion.identity);
+							thebigBoomClone = Instantiate(thebigBoom, transform.position, Quaternion.identity);
 							GetComponent<MeshRenderer>().enabled = false;
 							StartCoroutine("snapPicture");
 						}

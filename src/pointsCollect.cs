@@ -223,7 +223,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
                     UnityEngine.Object.Destroy(g);
                 }
 
-                g = ((UnityEngine.GameObject) (UnityEngine.Object.Instantiate(this.kegCups, this.kegCupSpawnPos.position, UnityEngine.Quaternion.identity)));
+                g = UnityEngine.Object.Instantiate(this.kegCups, this.kegCupSpawnPos.position, UnityEngine.Quaternion.identity);
                 // Named so later Find("KegCups") calls can locate and destroy it.
                 g.name = "KegCups";
                 this.startKegTimer = true;
@@ -253,7 +253,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
         {
             this.scoredCups = 0;
             this.islandMesh.GetComponent<UnityEngine.MeshRenderer>().materials = this.islandGreen;
-            g = ((UnityEngine.GameObject) (UnityEngine.Object.Instantiate(this.kegCups, this.kegCupSpawnPos.position, UnityEngine.Quaternion.identity)));
+            g = UnityEngine.Object.Instantiate(this.kegCups, this.kegCupSpawnPos.position, UnityEngine.Quaternion.identity);
             g.name = "KegCups";
             this.cupsLeftUI.text = this.cupsLeft + ": " + (10 - this.scoredCups);
             this.startKegTimer = true;

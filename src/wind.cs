@@ -38,7 +38,7 @@ public class wind : MonoBehaviour
         {
              windMPH = UnityEngine.Random.Range(0, 17);
         }
-        windPos.transform.eulerAngles = new Vector3(((float)windPos.transform.eulerAngles.x), ((float)windAngle), ((float)windPos.transform.eulerAngles.z));
+        windPos.transform.eulerAngles = new Vector3(windPos.transform.eulerAngles.x, windAngle, windPos.transform.eulerAngles.z);
         windPosUI = GameObject.Find("WindUI");
         windTxtUI = GameObject.Find("WindTxt");
         if (windTxtUI != null)
