@@ -187,7 +187,6 @@ public class basketballThrow : MonoBehaviour
             springJoint.connectedBody.drag = drag;
             springJoint.connectedBody.angularDrag = angularDrag;
             var mainCamera = FindCamera();
-            float rayz;
             // These replace the maxDistance set before the coroutine, so the min and max fields
             // decide the slack while dragging.
             springJoint.minDistance = minDist;
@@ -211,9 +210,7 @@ public class basketballThrow : MonoBehaviour
                 else
                     ySense = Mathf.Lerp(ySense, 0, Time.deltaTime * 10);
 
-            float newypower;
                 mousex = Input.GetAxis("Mouse X");
-                newypower = yplayerpower;
 
             var speedTxt = GameObject.Find("throwSpeed");
             speedTxt.GetComponent<Text>().text = "Throw Speed: " + ySense.ToString("f2");

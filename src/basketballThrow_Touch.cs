@@ -185,7 +185,6 @@ public class basketballThrow_Touch : MonoBehaviour
 		springJoint.connectedBody.drag = drag;
 		springJoint.connectedBody.angularDrag = angularDrag;
 		Camera mainCamera = FindCamera();
-		float rayz = default(float);
 		springJoint.minDistance = minDist;
 		springJoint.maxDistance = maxDist;
 		while (Input.touchCount > 0)
@@ -201,11 +200,9 @@ public class basketballThrow_Touch : MonoBehaviour
 			speedTxt.GetComponent<UnityEngine.UI.Text>().text = ("Throw Speed: " + ySense.ToString("f2"));
 			mousez = ySense * PlayerPrefs.GetFloat("zplayerpower");
 			mousey = ySense * PlayerPrefs.GetFloat("yplayerpower");
-			float newypower = default(float);
 			// Horizontal delta scaled by 1/100 then by forceMult at release; e.g. delta 50 with
 			// forceMult 40 gives a force of 20 on x.
 			mousex = Input.GetTouch(0).deltaPosition.x / 100;
-			newypower = yplayerpower;
 			if (mousez > mousezlock)
 			{
 				mousezlock = mousez;
@@ -279,12 +276,10 @@ public class basketballThrow_Touch : MonoBehaviour
 		{
 			enableRag = true;
 			Destroy(mainCharacter.GetComponent<Animator>());
-			int i = 0;
-			Rigidbody[] others = ragdoll;
-			for (int j = others.Length; i < j; i++)
+			for (int i = 0; i < ragdoll.Length; i++)
 			{
-				others[i].isKinematic = false;
-				others[i].useGravity = true;
+				ragdoll[i].isKinematic = false;
+				ragdoll[i].useGravity = true;
 			}
 		}
 	}

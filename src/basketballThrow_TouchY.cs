@@ -268,7 +268,6 @@ public class basketballThrow_TouchY : MonoBehaviour
 		springJoint.connectedBody.drag = drag;
 		springJoint.connectedBody.angularDrag = angularDrag;
 		Camera mainCamera = FindCamera();
-		float rayz = default(float);
 		springJoint.minDistance = minDist;
 		springJoint.maxDistance = maxDist;
 		ySense = 0f;
@@ -287,8 +286,6 @@ public class basketballThrow_TouchY : MonoBehaviour
 			// The dragger follows the pointer ray at the grab distance, holding the body at
 			// constant depth.
 			springJoint.transform.position = ray.GetPoint(distance);
-			float newypower = default(float);
-			newypower = yplayerpower;
 			inputCombine = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"));
 			// While the per-frame pointer movement stays at or below startPoFlick, the flick start
 			// keeps moving with the finger, so only the final fast stroke counts toward speed.
@@ -353,7 +350,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 				springJoint.connectedBody.drag = oldDrag;
 				springJoint.connectedBody.angularDrag = oldAngularDrag;
 				// All three forces use mousey, the stored yplayerpower, not the yplayerpower
-				// field; the field is read into newypower but never used.
+				// field.
 				springJoint.connectedBody.AddForce(0f, flickspeed.y * mousey, 0f);
 				springJoint.connectedBody.AddForce(flickspeed.x * mousey, 0f, 0f);
 				springJoint.connectedBody.AddForce(0f, 0f, mousez);
@@ -394,8 +391,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 			enableRag = true;
 			// Removes the Animator so it stops driving the bones and physics takes over.
 			Destroy(mainCharacter.GetComponent<Animator>());
-			Rigidbody[] array = ragdoll;
-			foreach (Rigidbody rigidbody in array)
+			foreach (Rigidbody rigidbody in ragdoll)
 			{
 				rigidbody.isKinematic = false;
 				rigidbody.useGravity = true;

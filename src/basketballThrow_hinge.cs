@@ -186,10 +186,8 @@ public class basketballThrow_hinge : MonoBehaviour {
 			mousez = ySense  * PlayerPrefs.GetFloat("zplayerpower"); 
 			mousey = ySense  * PlayerPrefs.GetFloat("yplayerpower");
 	
-			float newypower;
 			
 			mousex = Input.GetAxis("Mouse X");
-			newypower = yplayerpower;
 			
 			// The lock values keep the peak force seen during the drag and decay toward 0 while
 			// above 1; the throw itself uses the last frame's mousey/mousez, not these peaks.

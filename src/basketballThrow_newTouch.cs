@@ -238,7 +238,6 @@ public class basketballThrow_newTouch : MonoBehaviour
 		Camera mainCamera = FindCamera();
 
 
-		float rayz;
 		float flickspeed;
 
 		// These limits replace the maxDistance set when the touch began.

@@ -156,7 +156,6 @@ public class basketballThrow_noSpring : MonoBehaviour
 	    this.configurableJoint.connectedBody.angularDrag = this.angularDrag;
 	    Camera mainCamera = FindCamera();
 
-	    float rayz = default(float);
 		while (Input.GetMouseButton(0))
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -176,9 +175,7 @@ public class basketballThrow_noSpring : MonoBehaviour
 			// and adjustY take effect. The forceMult set by adjustX is not saved.
 			mousez = (ySense * PlayerPrefs.GetFloat("zplayerpower"));
 			mousey = (ySense * PlayerPrefs.GetFloat("yplayerpower"));
-			float newypower = 0;
 			mousex = Input.GetAxis("Mouse X");
-			newypower = this.yplayerpower;
 			// Each lock keeps the highest value seen. While it is above 1 it eases toward 0 by
 			// deltaTime*4 of the gap each frame.
 			if (mousez > this.mousezlock)

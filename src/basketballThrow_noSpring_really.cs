@@ -153,7 +153,6 @@ float mousez = 0f;
 float mousey = 0f;
 float mousex = 0f;
 Camera mainCamera = FindCamera();
-float rayz;
 
 
 
@@ -185,11 +184,9 @@ speedTxt.GetComponent<Text>().text = "Throw Speed: "+ySense.ToString("f2");
 mousez =  ySense * PlayerPrefs.GetFloat("zplayerpower");
 mousey =  ySense * PlayerPrefs.GetFloat("yplayerpower");
 
-float newypower;
 
 mousex = Input.GetAxis("Mouse X");
 
-newypower = yplayerpower;
 
 // Peak hold: mousezlock only ever rises to the largest z power seen during this drag, so a brief
 // fast flick is remembered.

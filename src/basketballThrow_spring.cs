@@ -169,7 +169,6 @@ public class basketballThrow_spring : MonoBehaviour {
 		springJoint.connectedBody.angularDrag = angularDrag;
 		
 		var mainCamera = FindCamera();
-		float rayz;
 		springJoint.minDistance = minDist;
 		springJoint.maxDistance = maxDist;
 		
@@ -182,8 +181,6 @@ public class basketballThrow_spring : MonoBehaviour {
 			springJoint.transform.position = ray.GetPoint(distance);
 			
 			
-			float newypower;
-			newypower = yplayerpower;
 			
 			var mousex = Input.GetAxis("Mouse X");
 			

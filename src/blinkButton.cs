@@ -14,10 +14,9 @@ public class blinkButton : MonoBehaviour {
 	
 	public void Update () {
 		
-		var truth = true;
 		// Runs every frame while the button is enabled; the blinking flag keeps a new coroutine
 		// from doing anything while one cycle is still running.
-		if (GetComponent<UnityEngine.UI.Button>().enabled == truth) {
+		if (GetComponent<UnityEngine.UI.Button>().enabled) {
 			StartCoroutine_Auto(Blinking());
 		}
 	}

@@ -126,7 +126,7 @@ public class bouncy : MonoBehaviour {
 			// Only the first water entry spawns the splash; its height is fixed, not taken from
 			// the contact point.
 			if(waterhit < 2){
-				GameObject newwaterImpact = Instantiate(waterImpact, new Vector3(transform.position.x,	-21.286f,transform.position.z),Quaternion.identity);
+				Instantiate(waterImpact, new Vector3(transform.position.x,	-21.286f,transform.position.z),Quaternion.identity);
 				GetComponent<AudioSource>().pitch = 1;
 				GetComponent<AudioSource>().PlayOneShot(waterSound, 0.5f);
 				

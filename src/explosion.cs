@@ -37,25 +37,22 @@ public class explosion : MonoBehaviour
 			actionCam.SendMessage("Shake");
 			Vector3 explosionPosition = transform.position;
 			Collider[] colliders = Physics.OverlapSphere(explosionPosition, radius);
-			GameObject thebigBoomClone;
-			int i = 0;
-			Collider[] others = colliders;
-			for (int j = others.Length; i < j; i++)
+			for (int i = 0; i < colliders.Length; i++)
 			{
-				if (others[i].tag == "mainBody" || others[i].tag == "rigidbody")
+				if (colliders[i].tag == "mainBody" || colliders[i].tag == "rigidbody")
 				{
-					if (others[i] && others[i].GetComponent<Rigidbody>())
+					if (colliders[i] && colliders[i].GetComponent<Rigidbody>())
 					{
 						// Acceleration mode ignores mass, so light limbs and the heavy torso are
 						// thrown alike.
-						others[i].GetComponent<Rigidbody>().AddExplosionForce(Force * explosionScale, explosionPosition, radius, upMod * explosionScale, ForceMode.Acceleration);
+						colliders[i].GetComponent<Rigidbody>().AddExplosionForce(Force * explosionScale, explosionPosition, radius, upMod * explosionScale, ForceMode.Acceleration);
 						// hit limits the effect, hide and screenshot to one per explosion, even
 						// when many colliders trigger together.
 						if (hit < 1)
 						{
 							hit++;
 							print("EXPLODE!!!");
-							thebigBoomClone = Instantiate(thebigBoom, transform.position, Quaternion.identity);
+							Instantiate(thebigBoom, transform.position, Quaternion.identity);
 							GetComponent<MeshRenderer>().enabled = false;
 							StartCoroutine("snapPicture");
 						}

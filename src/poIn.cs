@@ -17,7 +17,7 @@ public class poIn : MonoBehaviour
         // effects.
         if (numbColl <= 1)
         {
-            GameObject g = Instantiate(thPo, new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), Quaternion.Euler(-90, 0, 0));
+            Instantiate(thPo, new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), Quaternion.Euler(-90, 0, 0));
             Destroy(gameObject);
         } // if
     }

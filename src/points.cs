@@ -52,9 +52,8 @@ public class points : MonoBehaviour
  
 	void FixedUpdate()
 	{
-        bool TRUE = true;
 		if(PlayerPrefs.GetInt("selectedLevel") < 2 && PlayerPrefs.GetInt("selectedLevel") >=0 ) {
-			if(mainRigid.useGravity == TRUE && (mainRigid.velocity.magnitude < 0.5f) && inPlayArea == true)
+			if(mainRigid.useGravity && (mainRigid.velocity.magnitude < 0.5f) && inPlayArea == true)
 			{
 				if(kh>0){
 					 StartCoroutine(resetPlay());
@@ -69,7 +68,7 @@ public class points : MonoBehaviour
 					this.gameObject.SendMessage("stopresetGameDoubleCheck");
 				}
 			}
-		} else if(PlayerPrefs.GetInt("selectedLevel") == 2 && mainRigid.useGravity == TRUE && (mainRigid.velocity.magnitude < 0.5f) && inPlayArea == true && inCup == false) {
+		} else if(PlayerPrefs.GetInt("selectedLevel") == 2 && mainRigid.useGravity && (mainRigid.velocity.magnitude < 0.5f) && inPlayArea == true && inCup == false) {
 			if(transform.parent.position.y < -28)
 			{
                 GameObject findCam = GameObject.Find("Main Camera");
@@ -79,7 +78,7 @@ public class points : MonoBehaviour
 
 		// On level 2, the player resets when the ball rests above y -28 and has not landed in a
 		// cup; below -28 is handled by the branch above.
-		if(PlayerPrefs.GetInt("selectedLevel") == 2 && mainRigid.useGravity == TRUE && (mainRigid.velocity.magnitude < 0.3f) && inPlayArea == true && inCup == false) {
+		if(PlayerPrefs.GetInt("selectedLevel") == 2 && mainRigid.useGravity && (mainRigid.velocity.magnitude < 0.3f) && inPlayArea == true && inCup == false) {
 			if(transform.parent.position.y >= -28)
 			{
                 GameObject findCam = GameObject.Find("Main Camera");
@@ -114,16 +113,15 @@ public class points : MonoBehaviour
 	}
 
 	public void doubleCheckEnd() {
-        bool TRUE = true;
 		if(PlayerPrefs.GetInt("selectedLevel") < 2 && PlayerPrefs.GetInt("selectedLevel") >=0) {
-			if(mainRigid.useGravity == TRUE && inPlayArea == true) {
+			if(mainRigid.useGravity && inPlayArea == true) {
 				if(kh>0){
 					StartCoroutine(resetPlay());
 				} else {
 					gameOver();
 				}
 			}
-		} else if (PlayerPrefs.GetInt("selectedLevel") >= 0 == true && inCup == false){
+		} else if (PlayerPrefs.GetInt("selectedLevel") >= 0 && inCup == false){
 				GameObject findCam = GameObject.Find("Main Camera");
 				findCam.SendMessage("resetPlayer");
 			}
@@ -174,7 +172,7 @@ public class points : MonoBehaviour
 		}
 		// The multiplier shown is bullseyeMult plus 2, for example a stored multiplier of 1 shows
 		// "3X", which in field-goal mode unlocks the triplefg flag.
-		if(PlayerPrefs.GetInt("selectedLevel") >= 0 == true)pointEffectTXT.text = "BULLSEYE " + (bullseyeMult+2) + "X";
+		if(PlayerPrefs.GetInt("selectedLevel") >= 0)pointEffectTXT.text = "BULLSEYE " + (bullseyeMult+2) + "X";
 		else {
 			pointEffectTXT.text = "Perfect! " + (bullseyeMult+2) + "X";
 			pointEffectTXT.gameObject.GetComponent<AudioSource>().PlayOneShot(cheerPointSound);

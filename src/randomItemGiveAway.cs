@@ -149,7 +149,6 @@ public class randomItemGiveAway : MonoBehaviour
 
 	public virtual IEnumerator  randomFreeItemFinal ()
 	{
-		bool  newBool = true;
 
 		// This only toggles the menu button. It does not stop the draw when credits are short.
 		if (PlayerPrefs.GetInt("myCredits")<100) {
@@ -348,7 +347,7 @@ public class randomItemGiveAway : MonoBehaviour
 			// HasKey is true once an item has been won before, so the "new" badge shows only when
 			// the key is missing. The key is written only after this check, and swapping the two
 			// steps would hide the badge every time.
-			if (PlayerPrefs.HasKey (randomCharac.ToString ("f0")) == newBool) {
+			if (PlayerPrefs.HasKey (randomCharac.ToString ("f0"))) {
 				isItNewGameObject.SetActive(false);
 			} else {
 				isItNewGameObject.SetActive (true);				
@@ -359,7 +358,7 @@ public class randomItemGiveAway : MonoBehaviour
 			PlayerPrefs.SetInt (randomCharac.ToString ("f0"), 1);
 		}
 		if (randPerc >= 70 && randPerc <= 80) {
-			if (PlayerPrefs.HasKey ("hand" + randomHand) == newBool) {
+			if (PlayerPrefs.HasKey ("hand" + randomHand)) {
 				isItNewGameObject.SetActive(false);
 			} else {
 				isItNewGameObject.SetActive (true);
@@ -367,7 +366,7 @@ public class randomItemGiveAway : MonoBehaviour
 			PlayerPrefs.SetInt ("hand" + randomHand, 1);
 		}
 		if (randPerc >= 81 && randPerc <= 90) {
-			if (PlayerPrefs.HasKey ("shoe" + randomShoe) == newBool) {
+			if (PlayerPrefs.HasKey ("shoe" + randomShoe)) {
 				isItNewGameObject.SetActive(false);
 			} else {
 				isItNewGameObject.SetActive (true);
@@ -375,7 +374,7 @@ public class randomItemGiveAway : MonoBehaviour
 			PlayerPrefs.SetInt ("shoe" + randomShoe, 1);
 		}
 		if (randPerc >= 91 && randPerc <= 100) {
-			if (PlayerPrefs.HasKey ("hat" + randomHat) == newBool) {
+			if (PlayerPrefs.HasKey ("hat" + randomHat)) {
 				isItNewGameObject.SetActive(false);
 			} else {
 				isItNewGameObject.SetActive (true);

@@ -148,8 +148,6 @@ public class @throw : MonoBehaviour
                 mousey = ((Input.GetAxis("Mouse Y") * yplayerpower) / conversionray); //ypower
 
 
-                float newypower;
-            newypower = (yplayerpower/(conversionray+1));
 
 
 

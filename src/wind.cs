@@ -45,9 +45,8 @@ public class wind : MonoBehaviour
             windTxtUI.GetComponent<Text>().text = windMPH.ToString("f0") + " MPH";
         if (windPosUI != null)
         {
-            float num = 180f;
             Vector3 localEulerAngles = windPosUI.transform.localEulerAngles;
-            localEulerAngles.z = num;
+            localEulerAngles.z = 180f;
             windPosUI.transform.localEulerAngles = localEulerAngles;
         }
         
