@@ -26,8 +26,8 @@ public class Taltaren_SmoothFollow : MonoBehaviour
     private float zValue2;
     private float yrotValue;
     private float yrotValue2;
-    private Vector3 pValue;
-    private Vector3 pValue2;
+    private Vector3 followPoint;
+    private Vector3 smoothPosition;
 
 
 
@@ -46,11 +46,11 @@ public class Taltaren_SmoothFollow : MonoBehaviour
             return;
 
 
-        pValue = new Vector3(target.position.x - xOffset, target.position.y - height, target.position.z - zOffset);
+        followPoint = new Vector3(target.position.x - xOffset, target.position.y - height, target.position.z - zOffset);
         // Lerp factor scales with frame time; if deltaTime * smoothingValue reaches 1 or more the
         // camera snaps straight onto the offset point.
-        pValue2 = Vector3.Lerp(pValue2, pValue, Time.deltaTime * smoothingValue);
-        this.transform.position = pValue2;
+        smoothPosition = Vector3.Lerp(smoothPosition, followPoint, Time.deltaTime * smoothingValue);
+        this.transform.position = smoothPosition;
 
     }
 

@@ -169,8 +169,8 @@ public class basketballThrow : MonoBehaviour
         yClamp = sens;
         PlayerPrefs.SetFloat("yClamp", yClamp);
         // Throws if no object named "ClampMouseTXT" with a Text exists.
-        var yclampiy = GameObject.Find("ClampMouseTXT");
-        yclampiy.GetComponent<Text>().text = yClamp.ToString("f1");
+        var clampTxt = GameObject.Find("ClampMouseTXT");
+        clampTxt.GetComponent<Text>().text = yClamp.ToString("f1");
     }
 
 

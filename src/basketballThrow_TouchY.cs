@@ -195,11 +195,11 @@ public class basketballThrow_TouchY : MonoBehaviour
 				// pulls the ragdoll and the ragdoll never pulls it back.
 				if (!springJoint)
 				{
-					GameObject gameObject = new GameObject("Rigidbody dragger");
-					Rigidbody rigidbody = gameObject.AddComponent<Rigidbody>();
-					rigidbody.mass = 500f;
-					springJoint = gameObject.AddComponent<SpringJoint>();
-					rigidbody.isKinematic = true;
+					GameObject go = new GameObject("Rigidbody dragger");
+					Rigidbody body = go.AddComponent<Rigidbody>();
+					body.mass = 500f;
+					springJoint = go.AddComponent<SpringJoint>();
+					body.isKinematic = true;
 				}
 				// Puts the body 0.35 below the touch point before the joint attaches, so the
 				// character hangs under the finger.
@@ -209,9 +209,9 @@ public class basketballThrow_TouchY : MonoBehaviour
 				{
 					// Anchors at the body's centre of mass, worked out in the dragger's local
 					// space.
-					Vector3 vector = ragdoll[1].transform.TransformDirection(ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
-					vector = springJoint.transform.InverseTransformPoint(vector);
-					springJoint.anchor = vector;
+					Vector3 anchor = ragdoll[1].transform.TransformDirection(ragdoll[1].centerOfMass) + ragdoll[1].transform.position;
+					anchor = springJoint.transform.InverseTransformPoint(anchor);
+					springJoint.anchor = anchor;
 				}
 				else
 				{
@@ -292,20 +292,20 @@ public class basketballThrow_TouchY : MonoBehaviour
 			if (!(inputCombine.magnitude > PlayerPrefs.GetFloat("startPoFlick")))
 			{
 				startTime = Time.time;
-				float num2 = Input.mousePosition.x / Screen.width;
-				float num3 = Input.mousePosition.y / Screen.height;
+				float normalizedX = Input.mousePosition.x / Screen.width;
+				float normalizedY = Input.mousePosition.y / Screen.height;
 				// Normalises the touch to a 750 by 1334 reference screen so flick speed does not
 				// depend on device resolution; a touch at mid-screen maps to (375, 667).
-				startTouchPos = new Vector2(num2 * 750f, num3 * 1334f);
+				startTouchPos = new Vector2(normalizedX * 750f, normalizedY * 1334f);
 			}
 			// Any frame without upward movement also restarts the flick, so a throw measures only
 			// the last unbroken upward swipe.
 			if (!(Input.GetAxis("Mouse Y") > 0f))
 			{
 				startTime = Time.time;
-				float num4 = Input.mousePosition.x / Screen.width;
-				float num5 = Input.mousePosition.y / Screen.height;
-				startTouchPos = new Vector2(num4 * 750f, num5 * 1334f);
+				float normalizedX = Input.mousePosition.x / Screen.width;
+				float normalizedY = Input.mousePosition.y / Screen.height;
+				startTouchPos = new Vector2(normalizedX * 750f, normalizedY * 1334f);
 			}
 			if (!(mouseylock <= 1f))
 			{
@@ -326,9 +326,9 @@ public class basketballThrow_TouchY : MonoBehaviour
 			float mousey = PlayerPrefs.GetFloat("yplayerpower");
 			if (springJoint.connectedBody != null)
 			{
-				float num6 = Input.mousePosition.x / Screen.width;
-				float num7 = Input.mousePosition.y / Screen.height;
-				endPos = new Vector2(num6 * 750f, num7 * 1334f);
+				float normalizedX = Input.mousePosition.x / Screen.width;
+				float normalizedY = Input.mousePosition.y / Screen.height;
+				endPos = new Vector2(normalizedX * 750f, normalizedY * 1334f);
 				flickspeed = endPos - startTouchPos;
 				// Divides by the seconds since the last reset of startTime; a release in the same
 				// frame as that reset makes the divisor zero and the speed infinite or NaN.
@@ -363,8 +363,8 @@ public class basketballThrow_TouchY : MonoBehaviour
 					ragdoll[1].SendMessage("activateWind");
 				}
 				SendMessage("findTarget");
-				GameObject gameObject = GameObject.Find("throwSpeed");
-				gameObject.GetComponent<Text>().text = "Throw Speed: " + flickspeed.ToString("f2");
+				GameObject speedTxt = GameObject.Find("throwSpeed");
+				speedTxt.GetComponent<Text>().text = "Throw Speed: " + flickspeed.ToString("f2");
 				GetComponent<camera_Lookat>().enabled = true;
 				StartCoroutine(snapPicture());
 				// Disabling this component stops Update, but the snapPicture coroutine started
@@ -391,10 +391,10 @@ public class basketballThrow_TouchY : MonoBehaviour
 			enableRag = true;
 			// Removes the Animator so it stops driving the bones and physics takes over.
 			Destroy(mainCharacter.GetComponent<Animator>());
-			foreach (Rigidbody rigidbody in ragdoll)
+			foreach (Rigidbody body in ragdoll)
 			{
-				rigidbody.isKinematic = false;
-				rigidbody.useGravity = true;
+				body.isKinematic = false;
+				body.useGravity = true;
 			}
 			if (headRigid)
 			{
@@ -448,24 +448,24 @@ public class basketballThrow_TouchY : MonoBehaviour
 	public virtual void spawnPlayer()
 	{
 		// A new instance is named Player and given prefabs reset before its bones are collected.
-		GameObject gameObject = Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
-		gameObject.name = "Player";
-		mainCharacter = gameObject;
+		GameObject player = Instantiate(ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
+		player.name = "Player";
+		mainCharacter = player;
 		characterPrefsScript.SendMessage("resetScriptStart");
 		print(mainCharacter.name);
 		// Slot 1 must be the body joint, because dragging and the throw force act on ragdoll[1].
-		ragdoll[0] = gameObject.transform.Find("Root_jnt/Hips_jnt").GetComponent<Rigidbody>();
-		ragdoll[1] = gameObject.transform.Find("Root_jnt/Hips_jnt/Body_jnt").GetComponent<Rigidbody>();
-		ragdoll[2] = gameObject.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/Head_jnt/Head").GetComponent<Rigidbody>();
-		ragdoll[3] = gameObject.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt").GetComponent<Rigidbody>();
-		ragdoll[4] = gameObject.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt/LowerArm_Left_jnt").GetComponent<Rigidbody>();
-		ragdoll[5] = gameObject.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt").GetComponent<Rigidbody>();
-		ragdoll[6] = gameObject.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt/LowerArm_Right_jnt").GetComponent<Rigidbody>();
-		ragdoll[7] = gameObject.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt").GetComponent<Rigidbody>();
-		ragdoll[8] = gameObject.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt/LowerLeg_Left_jnt").GetComponent<Rigidbody>();
-		ragdoll[9] = gameObject.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/").GetComponent<Rigidbody>();
-		ragdoll[10] = gameObject.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/LowerLeg_Right_jnt").GetComponent<Rigidbody>();
-		headRigid = gameObject.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/Head_jnt/Head/Hat_jnt").GetComponent<Rigidbody>();
+		ragdoll[0] = player.transform.Find("Root_jnt/Hips_jnt").GetComponent<Rigidbody>();
+		ragdoll[1] = player.transform.Find("Root_jnt/Hips_jnt/Body_jnt").GetComponent<Rigidbody>();
+		ragdoll[2] = player.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/Head_jnt/Head").GetComponent<Rigidbody>();
+		ragdoll[3] = player.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[4] = player.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt/LowerArm_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[5] = player.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt").GetComponent<Rigidbody>();
+		ragdoll[6] = player.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt/LowerArm_Right_jnt").GetComponent<Rigidbody>();
+		ragdoll[7] = player.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[8] = player.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Left_jnt/LowerLeg_Left_jnt").GetComponent<Rigidbody>();
+		ragdoll[9] = player.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/").GetComponent<Rigidbody>();
+		ragdoll[10] = player.transform.Find("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/LowerLeg_Right_jnt").GetComponent<Rigidbody>();
+		headRigid = player.transform.Find("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/Head_jnt/Head/Hat_jnt").GetComponent<Rigidbody>();
 	}
 
 	public virtual void resetPlayer()
@@ -499,8 +499,8 @@ public class basketballThrow_TouchY : MonoBehaviour
 		GetComponent<camera_Lookat>().enabled = false;
 		GetComponent<basketballThrow_TouchY>().enabled = true;
 		enableRag = false;
-		GameObject gameObject = GameObject.Find("Tutorial");
-		gameObject.SendMessage("showTutorial");
+		GameObject tutorial = GameObject.Find("Tutorial");
+		tutorial.SendMessage("showTutorial");
 		miniPlatform.GetComponent<Collider>().isTrigger = false;
 	}
 

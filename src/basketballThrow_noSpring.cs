@@ -86,20 +86,20 @@ public class basketballThrow_noSpring : MonoBehaviour
 			this.enablingRagdoll();
 			if (!this.configurableJoint)
 			{
-				GameObject gameObject = new GameObject("Rigidbody dragger");
-				Rigidbody rigidbody = gameObject.AddComponent<Rigidbody>();
-				rigidbody.mass = this.springMass;
-				this.configurableJoint = gameObject.AddComponent<ConfigurableJoint>();
+				GameObject go = new GameObject("Rigidbody dragger");
+				Rigidbody body = go.AddComponent<Rigidbody>();
+				body.mass = this.springMass;
+				this.configurableJoint = go.AddComponent<ConfigurableJoint>();
 				// The dragger is kinematic, so it follows the positions set each frame and pulls
 				// the ragdoll through the joint without being pushed back.
-				rigidbody.isKinematic = true;
+				body.isKinematic = true;
 			}
 			this.configurableJoint.transform.position = raycastHit.point;
 			if (this.attachToCenterOfMass)
 			{
-				Vector3 vector = this.ragdoll[1].transform.TransformDirection(this.ragdoll[1].centerOfMass) + this.ragdoll[1].transform.position;
-				vector = this.configurableJoint.transform.InverseTransformPoint(vector);
-				this.configurableJoint.anchor = vector;
+				Vector3 anchor = this.ragdoll[1].transform.TransformDirection(this.ragdoll[1].centerOfMass) + this.ragdoll[1].transform.position;
+				anchor = this.configurableJoint.transform.InverseTransformPoint(anchor);
+				this.configurableJoint.anchor = anchor;
 			}
 			else
 			{
@@ -237,9 +237,9 @@ public class basketballThrow_noSpring : MonoBehaviour
 				
 			for (int i = 0; i < ragdoll.Length; i++)
 			{
-				Rigidbody rigidbody= ragdoll[i];
-				rigidbody.isKinematic = false;
-				rigidbody.useGravity = true;
+				Rigidbody body= ragdoll[i];
+				body.isKinematic = false;
+				body.useGravity = true;
 			}
 		}
 	}

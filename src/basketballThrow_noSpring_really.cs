@@ -303,24 +303,24 @@ while(i < ragdoll.Length){
 }
 
 public virtual void spawnPlayer(){
-GameObject temp = Instantiate (ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
-temp.name = "Player";
-mainCharacter = temp;
+GameObject player = Instantiate (ragdollPrefab, spawnLocation.position, spawnLocation.rotation);
+player.name = "Player";
+mainCharacter = player;
 print(mainCharacter.name);
 
  // The slots are filled by fixed index, so the array needs at least 11 entries. Index 0 must stay
  // the hips, which are dragged and positioned on click.
- ragdoll[0] = temp.transform.Find ("Root_jnt/Hips_jnt").GetComponent<Rigidbody> (); //hips
- ragdoll[1] = temp.transform.Find ("Root_jnt/Hips_jnt/Body_jnt").GetComponent<Rigidbody> (); //body
- ragdoll[2] = temp.transform.Find ("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/Head_jnt/Head").GetComponent<Rigidbody> (); //head
- ragdoll[3] = temp.transform.Find ("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt").GetComponent<Rigidbody> (); //upperLeftArm
- ragdoll[4] = temp.transform.Find ("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt/LowerArm_Left_jnt").GetComponent<Rigidbody> (); //lowerArm
- ragdoll[5] = temp.transform.Find ("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt").GetComponent<Rigidbody> (); //upperrightArm
- ragdoll[6] = temp.transform.Find ("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt/LowerArm_Right_jnt").GetComponent<Rigidbody> (); //lowerrightArm
- ragdoll[7] = temp.transform.Find ("Root_jnt/Hips_jnt/UpperLeg_Left_jnt").GetComponent<Rigidbody> (); //upperLeftLeg
- ragdoll[8] = temp.transform.Find ("Root_jnt/Hips_jnt/UpperLeg_Left_jnt/LowerLeg_Left_jnt").GetComponent<Rigidbody> (); //lowerLeftLeg
- ragdoll[9] = temp.transform.Find ("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/").GetComponent<Rigidbody> (); //upperRightLeg
- ragdoll[10] = temp.transform.Find ("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/LowerLeg_Right_jnt").GetComponent<Rigidbody> (); //lowerRightLeg
+ ragdoll[0] = player.transform.Find ("Root_jnt/Hips_jnt").GetComponent<Rigidbody> (); //hips
+ ragdoll[1] = player.transform.Find ("Root_jnt/Hips_jnt/Body_jnt").GetComponent<Rigidbody> (); //body
+ ragdoll[2] = player.transform.Find ("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/Head_jnt/Head").GetComponent<Rigidbody> (); //head
+ ragdoll[3] = player.transform.Find ("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt").GetComponent<Rigidbody> (); //upperLeftArm
+ ragdoll[4] = player.transform.Find ("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Left_jnt/LowerArm_Left_jnt").GetComponent<Rigidbody> (); //lowerArm
+ ragdoll[5] = player.transform.Find ("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt").GetComponent<Rigidbody> (); //upperrightArm
+ ragdoll[6] = player.transform.Find ("Root_jnt/Hips_jnt/Body_jnt/Spine_jnt/UpperArm_Right_jnt/LowerArm_Right_jnt").GetComponent<Rigidbody> (); //lowerrightArm
+ ragdoll[7] = player.transform.Find ("Root_jnt/Hips_jnt/UpperLeg_Left_jnt").GetComponent<Rigidbody> (); //upperLeftLeg
+ ragdoll[8] = player.transform.Find ("Root_jnt/Hips_jnt/UpperLeg_Left_jnt/LowerLeg_Left_jnt").GetComponent<Rigidbody> (); //lowerLeftLeg
+ ragdoll[9] = player.transform.Find ("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/").GetComponent<Rigidbody> (); //upperRightLeg
+ ragdoll[10] = player.transform.Find ("Root_jnt/Hips_jnt/UpperLeg_Right_jnt/LowerLeg_Right_jnt").GetComponent<Rigidbody> (); //lowerRightLeg
     
 }
 

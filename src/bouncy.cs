@@ -12,7 +12,7 @@ public class bouncy : MonoBehaviour {
 	public AudioClip	waterSound;
 	public AudioClip	fgSound;
 	private int			hits;
-	private int			hits2;
+	private int			hardHits;
 	private int			screams;
 	private Rigidbody	mainRigid;
 	private int			waterhit;
@@ -75,9 +75,9 @@ public class bouncy : MonoBehaviour {
 					}else if (waterhit < 1) {
 						GetComponent<AudioSource>().PlayOneShot(punchClip, vol);
 						StartCoroutine_Auto(hardGrunt(vol));
-						hits2++;
+						hardHits++;
 						// Only the first hard hit takes a screenshot, and only on levels below 2.
-						if (hits2 < 2) {
+						if (hardHits < 2) {
 							if (PlayerPrefs.GetInt("selectedLevel") < 2) {
 								StartCoroutine_Auto(snapPicture());
 							}

@@ -18,12 +18,12 @@ public class camera_Lookat : MonoBehaviour {
 		if (gameObject.name == "CameraAction" || gameObject.name == "CameraAction_Screenshot") {
 			transform.LookAt(target);
 		} else {
-			var tabs = Quaternion.LookRotation(target.position - transform.position, Vector3.up);
+			var lookRotation = Quaternion.LookRotation(target.position - transform.position, Vector3.up);
 			// Zeroing quaternion parts does not keep a pure axis rotation; Slerp blends toward it
 			// at a rate set by speed.
-			tabs.z = 0;
-			tabs.y = 0;
-			transform.rotation = Quaternion.Slerp(transform.rotation, tabs, Time.deltaTime * speed);
+			lookRotation.z = 0;
+			lookRotation.y = 0;
+			transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * speed);
 		}
 	}
 }

@@ -31,8 +31,8 @@ public class explosion : MonoBehaviour
 		if ((coll.tag == "mainBody" || coll.tag == "rigidbody") && hit < 1)
 		{
 			zoomcamera.zoomCamBool = false;
-			GameObject actionManager = GameObject.Find("GameCenterBT");
-			actionManager.SendMessage("tntAchievement");
+			GameObject gameCenter = GameObject.Find("GameCenterBT");
+			gameCenter.SendMessage("tntAchievement");
 			GameObject actionCam = GameObject.Find("CameraAction");
 			actionCam.SendMessage("Shake");
 			Vector3 explosionPosition = transform.position;

@@ -24,9 +24,9 @@ public class followObj : MonoBehaviour
 		Vector3 vector = transform.position;
 		vector.z = z;
 		transform.position = vector;
-		float zpos = Mathf.Lerp(transform.position.x, target.transform.position.x, Time.deltaTime * smooth);
+		float xpos = Mathf.Lerp(transform.position.x, target.transform.position.x, Time.deltaTime * smooth);
 		Vector3 vector2 = transform.position;
-		vector2.x = zpos;
+		vector2.x = xpos;
 		transform.position = vector2;
 	}
 

@@ -16,7 +16,7 @@ public class points : MonoBehaviour
 
 	private int myfg = 0;
 	private bool endFG = false;
-	int kh;
+	int zonePoints;
 	public GameObject pointCollect;
 	int mult = 0;
     public bool timeUpBool = false;
@@ -55,7 +55,7 @@ public class points : MonoBehaviour
 		if(PlayerPrefs.GetInt("selectedLevel") < 2 && PlayerPrefs.GetInt("selectedLevel") >=0 ) {
 			if(mainRigid.useGravity && (mainRigid.velocity.magnitude < 0.5f) && inPlayArea == true)
 			{
-				if(kh>0){
+				if(zonePoints>0){
 					 StartCoroutine(resetPlay());
 				} else {
 					gameOver();
@@ -89,11 +89,11 @@ public class points : MonoBehaviour
 		// Field-goal mode ends or resets once the object falls below y -19; endFG stops a second
 		// coroutine from starting on later frames.
 		if(PlayerPrefs.GetInt("selectedLevel") == -1) {
-			if(transform.position.y < -19 && kh == 0 && endFG == false) {
+			if(transform.position.y < -19 && zonePoints == 0 && endFG == false) {
 				endFG = true;
 				StartCoroutine(endFGLevel());
 			}
-			if(transform.position.y < -19 && kh > 0 && endFG == false) {
+			if(transform.position.y < -19 && zonePoints > 0 && endFG == false) {
 					StartCoroutine(resetFGLevel());
 					endFG = true;
 			}
@@ -115,7 +115,7 @@ public class points : MonoBehaviour
 	public void doubleCheckEnd() {
 		if(PlayerPrefs.GetInt("selectedLevel") < 2 && PlayerPrefs.GetInt("selectedLevel") >=0) {
 			if(mainRigid.useGravity && inPlayArea == true) {
-				if(kh>0){
+				if(zonePoints>0){
 					StartCoroutine(resetPlay());
 				} else {
 					gameOver();
@@ -141,14 +141,14 @@ public class points : MonoBehaviour
 
         print("resetPlay");
 		GameObject sendPoints = GameObject.Find("PointsCollect");
-		sendPoints.SendMessage("receivePoints", kh);
+		sendPoints.SendMessage("receivePoints", zonePoints);
 		
-		// Only kh of 5 gets the bullseye effect, and 1 to 4 the small one, each waiting for its
-		// tween to finish before the camera switch. Any other value resets at once with no effect.
-		if(kh == 5) {
+		// Only zonePoints of 5 gets the bullseye effect, and 1 to 4 the small one, each waiting for
+		// its tween to finish before the camera switch. Any other value resets at once with no effect.
+		if(zonePoints == 5) {
 			pointsAnimationBullseye();
 			yield return new WaitForSeconds(1.1f);
-		} else if (kh < 5 && kh >= 1){
+		} else if (zonePoints < 5 && zonePoints >= 1){
 			StartCoroutine(minipointsAnimation());
 			yield return new WaitForSeconds(1);
 		}
@@ -207,27 +207,27 @@ public class points : MonoBehaviour
 		GameObject myCam = GameObject.Find("PointCamera");
 		myCam.GetComponent<Camera>().enabled = true;
 
-		// Only kh of 1, 2 and 3 have a star particle; kh of 4 shows the number and sound with no
-		// particles.
-		if(kh == 1) {
+		// Only zonePoints of 1, 2 and 3 have a star particle; zonePoints of 4 shows the number and
+		// sound with no particles.
+		if(zonePoints == 1) {
 			GameObject toonWorkpurple = GameObject.Find("StarMiniWorkPurple");
 			toonWorkpurple.GetComponent<ParticleSystem>().Play();
 		}
 
 		
-		if(kh == 2) {
+		if(zonePoints == 2) {
 
 			GameObject toonWorkblue = GameObject.Find("StarMiniWorkBlue");
 			toonWorkblue.GetComponent<ParticleSystem>().Play();
 		}
-		if(kh == 3) {
+		if(zonePoints == 3) {
 			GameObject toonWorkgreen = GameObject.Find("StarMiniWorkGreen");
 			toonWorkgreen.GetComponent<ParticleSystem>().Play();
 		}
 
 		
 
-		pointEffectTXT.text = kh.ToString("f0");
+		pointEffectTXT.text = zonePoints.ToString("f0");
 		LeanTween.scale(pointEffectTXT.gameObject, new Vector3(1,1,1), 0.7f).setEase(LeanTweenType.easeOutElastic);
 		LeanTween.scale(pointEffectTXT.gameObject, new Vector3(0,0,0), 0.2f).setEase(LeanTweenType.easeOutExpo).setDelay(0.7f);
 		yield return new WaitForSeconds(0.1f);
@@ -257,20 +257,20 @@ public class points : MonoBehaviour
 	IEnumerator OnTriggerEnter(Collider coll)
 	{
 		if(PlayerPrefs.GetInt("selectedLevel") < 2 && PlayerPrefs.GetInt("selectedLevel") >= 0 ) {
-			// Zone tags overlap, so the running total kh is built from every zone trigger the
-			// object is inside; a 5point zone adds 2 on top of the 1 added by each enclosing ring.
+			// Zone tags overlap, so the running total zonePoints is built from every zone trigger
+			// the object is inside; a 5point zone adds 2 on top of the 1 added by each enclosing ring.
 			// OnTriggerExit undoes the same amounts.
 			if (coll.gameObject.tag == "5point")
-				kh = kh + 2;
+				zonePoints = zonePoints + 2;
 		
 			else if (coll.gameObject.tag == "3point")
-				kh = kh + 1;
+				zonePoints = zonePoints + 1;
 		
 			else if (coll.gameObject.tag == "2point")
-				kh = kh + 1;
+				zonePoints = zonePoints + 1;
 		
 			else if (coll.gameObject.tag == "1point")
-				kh = kh + 1;
+				zonePoints = zonePoints + 1;
 		}
 
 		// Settling is only judged after the object has entered the camera collider, so a ball at
@@ -311,21 +311,21 @@ public class points : MonoBehaviour
 
 
 		// In field-goal mode only the first scoring trigger counts: myfg rises on every hit, so a
-		// second zone crossed on the way down never overwrites kh or the glow.
+		// second zone crossed on the way down never overwrites zonePoints or the glow.
 		if(PlayerPrefs.GetInt("selectedLevel") == -1) 
 		{
 		if(coll.gameObject.tag == "5pointfg" || coll.gameObject.tag == "3pointfg" || coll.gameObject.tag == "1pointfg"){
 			myfg++;
 			if(myfg < 2) {
 				if(coll.gameObject.tag == "5pointfg") {
-						kh = 5;
+						zonePoints = 5;
 						fgMaterial.SetTexture ("_MKGlowTex", greenEmit);
 						fgMaterial.SetColor("_MKGlowTexColor", new Color(0f, 1f, 0f, 0.45f));
 							
 						
                     }
                     if(coll.gameObject.tag == "3pointfg") {
-                        kh = 3;
+                        zonePoints = 3;
                         if(coll.gameObject.name == "3-Points_Right") {
                             fgMaterial.SetTexture ("_MKGlowTex", rYellowEmit);
                             fgMaterial.SetColor("_MKGlowTexColor", new Color(1f, 1f, 0f, 0.45f));
@@ -336,7 +336,7 @@ public class points : MonoBehaviour
                         }
                     }
 					if(coll.gameObject.tag == "1pointfg") { 
-						kh = 1;
+						zonePoints = 1;
                         // Each zone lights its own side's red texture, as the 3-point zones do.
                         if(coll.gameObject.name == "1-Point_Left") {
 							fgMaterial.SetTexture ("_MKGlowTex", lRedEmit);
@@ -348,7 +348,7 @@ public class points : MonoBehaviour
 						}
 					}
 
-					print("fg: " + kh);
+					print("fg: " + zonePoints);
 					
 			}
 		}
@@ -359,16 +359,16 @@ public class points : MonoBehaviour
 	void OnTriggerExit(Collider colls)
 	{
 		if(PlayerPrefs.GetInt("selectedLevel") < 2 && PlayerPrefs.GetInt("selectedLevel") >= 0 ) {
-			// These subtractions must mirror the additions in OnTriggerEnter exactly, or kh drifts
-			// as the object rolls across zone borders.
+			// These subtractions must mirror the additions in OnTriggerEnter exactly, or zonePoints
+			// drifts as the object rolls across zone borders.
 			if (colls.gameObject.tag == "5point")
-				kh -= 2;
+				zonePoints -= 2;
 			if (colls.gameObject.tag == "3point")
-				kh -= 1;
+				zonePoints -= 1;
 			if (colls.gameObject.tag == "2point")
-				kh -= 1;
+				zonePoints -= 1;
 			if (colls.gameObject.tag == "1point")
-				kh -= 1;
+				zonePoints -= 1;
 		}
 	}
 }

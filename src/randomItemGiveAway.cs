@@ -56,8 +56,8 @@ public class randomItemGiveAway : MonoBehaviour
 	/// Replaces the array wholesale. The name arrays received below must line up with it index by
 	/// index.
 	/// </summary>
-	public virtual void  receiveTextures ( Texture[] me  ){
-			characterTextures = me;
+	public virtual void  receiveTextures ( Texture[] textures  ){
+			characterTextures = textures;
 	}
 
 	public virtual void  receiveCharacNameStrings ( string[] charcName  )

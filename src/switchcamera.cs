@@ -7,7 +7,7 @@ public class switchcamera : MonoBehaviour
     public GameObject cam1;
     public GameObject cam2;
     public GameObject characterScript;
-    private int mult;
+    private int entryCount;
 
     public virtual void Start()
     {
@@ -24,10 +24,10 @@ public class switchcamera : MonoBehaviour
    public virtual void OnTriggerEnter(Collider coll)
     {
        
-        // mult lets only the first ragdoll entry switch cameras until returnCamera resets it. &
-        // evaluates both sides.
-        if(coll.tag == "ragdoll" & mult <1){
-            mult = mult + 1;
+        // entryCount lets only the first ragdoll entry switch cameras until returnCamera resets it.
+        // & evaluates both sides.
+        if(coll.tag == "ragdoll" & entryCount <1){
+            entryCount = entryCount + 1;
             cam1.GetComponent<Camera>().enabled = false;
             cam1.GetComponent<AudioListener>().enabled = false;
             
@@ -39,7 +39,7 @@ public class switchcamera : MonoBehaviour
 
     public virtual void returnCamera()
     {
-        mult = 0;
+        entryCount = 0;
         cam1.GetComponent<AudioListener>().enabled = true;
         cam1.GetComponent<Camera>().enabled = true;
         cam2.GetComponent<AudioListener>().enabled = false;

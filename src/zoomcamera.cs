@@ -21,7 +21,7 @@ public class zoomcamera : MonoBehaviour
 
     public GameObject cam2;
     public GameObject characterScript;
-    private int mult;
+    private int entryCount;
 
     public virtual void Start()
     {
@@ -75,8 +75,8 @@ public class zoomcamera : MonoBehaviour
    public virtual void OnTriggerEnter(Collider coll)
     {
        
-        if(coll.tag == "ragdoll" & mult <1){
-            mult = mult + 1;
+        if(coll.tag == "ragdoll" & entryCount <1){
+            entryCount = entryCount + 1;
             target = GameObject.Find("Body_jnt");
             cam1.GetComponent<Camera>().enabled = false;
             
@@ -99,7 +99,7 @@ public class zoomcamera : MonoBehaviour
     /// </summary>
     public virtual void returnCamera()
     {
-        mult = 0;
+        entryCount = 0;
 
         characterPastBool = false;
         zoomCamBool = false;

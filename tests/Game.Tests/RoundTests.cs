@@ -206,7 +206,7 @@ namespace Game.Tests
         public void BullseyesInARowMultiplyAndAnyOtherScoreEndsTheStreak()
         {
             collect.SendMessage("resetPoints");
-            foreach (int kh in new[] { 5, 5, 5, 3, 5 }) collect.SendMessage("receivePoints", kh);
+            foreach (int zonePoints in new[] { 5, 5, 5, 3, 5 }) collect.SendMessage("receivePoints", zonePoints);
             Assert.Equal(5 + 10 + 15 + 3 + 5, pointsCollect.staticPoints);
             EngineHost.Run(6);
             Assert.Equal("38", Round.TextOf("PointsTXT"));
