@@ -12,78 +12,56 @@ public class pointsCollect : UnityEngine.MonoBehaviour
 
     public UnityEngine.UI.Text endPointsTxt;
 
-    public UnityEngine.RectTransform
-        levelTNTTxt;
+    public UnityEngine.RectTransform levelTNTTxt;
 
-    public System.Int32
-        points;
+    public int points;
 
     /// <summary>
     /// Running total across the session, raised at once when points arrive, while points only
     /// catches up during the count-up animation.
     /// </summary>
     [NonSerialized]
-        public static System.Int32
-        staticPoints;
+    public static int staticPoints;
 
-    public System.Boolean
-        isWindMode;
+    public bool isWindMode;
 
-    public System.Int32
-        creditDivider;
+    public int creditDivider;
 
-    public System.Int32
-        creditEarnedInt;
+    public int creditEarnedInt;
 
-    public UnityEngine.UI.Text
-        creditsEarned;
+    public UnityEngine.UI.Text creditsEarned;
 
-    public UnityEngine.GameObject
-        islandMesh;
+    public UnityEngine.GameObject islandMesh;
 
-    public UnityEngine.GameObject
-        kegCups;
+    public UnityEngine.GameObject kegCups;
 
-    public UnityEngine.UI.Text
-        timeUI;
+    public UnityEngine.UI.Text timeUI;
 
-    public UnityEngine.UI.Text
-        cupsLeftUI;
+    public UnityEngine.UI.Text cupsLeftUI;
 
-    public UnityEngine.Material[]
-        islandGreen;
+    public UnityEngine.Material[] islandGreen;
 
-    public UnityEngine.Material[]
-        islandBullseye;
+    public UnityEngine.Material[] islandBullseye;
 
-    System.Boolean
-        startKegTimer;
+    bool startKegTimer;
 
-    private System.Int32 currentTNTLvl;
+    private int currentTNTLvl;
 
-    private System.String
-        cupsLeft;
+    private string cupsLeft;
 
-    private System.Int32
-        min;
+    private int min;
 
-    private System.Int32
-        sec;
+    private int sec;
 
-    private System.Int32
-        fraction;
+    private int fraction;
 
-    private System.Single
-        timecount;
+    private float timecount;
 
-    private System.Single
-        starttime;
+    private float starttime;
 
-    private System.Int32
-        scoredCups;
+    private int scoredCups;
 
-    private System.Single
-        finalTime;
+    private float finalTime;
 
     private System.Int32
         multiplier;
@@ -93,15 +71,13 @@ public class pointsCollect : UnityEngine.MonoBehaviour
     /// one more multiple of the base.
     /// </summary>
     [NonSerialized]
-        public static System.Int32
-        bullseyeMultiplier;
+    public static int bullseyeMultiplier;
 
-    private System.String
-        levelString;
+    private string levelString;
 
     public UnityEngine.Transform kegCupSpawnPos;
 
-    public virtual void translateCupsLeft(System.String translation)
+    public virtual void translateCupsLeft(string translation)
     {
         this.cupsLeft = translation;
     }
@@ -142,12 +118,12 @@ public class pointsCollect : UnityEngine.MonoBehaviour
         if ( this.startKegTimer )
         {
             this.timecount = UnityEngine.Time.time - starttime;
-            this.min = ((System.Int32)(timecount / 60));
-            this.sec = ((System.Int32)(timecount % 60));
+            this.min = (int)(timecount / 60);
+            this.sec = (int)(timecount % 60);
             // Tenths of a second, e.g. 75.37 s gives min 1, sec 15, fraction 3.
-            this.fraction = ((System.Int32)((timecount * 10) % 10));
+            this.fraction = (int)((timecount * 10) % 10);
             // Index 0 with format 00 pads minutes to two digits, so 75.37 s shows "01:15:03".
-            this.timeUI.text = System.String.Format("{00:00}:{1:00}:{2:00}", min, sec, fraction);
+            this.timeUI.text = string.Format("{00:00}:{1:00}:{2:00}", min, sec, fraction);
         }
 
         if (this.startKegTimer && UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.J))
@@ -165,7 +141,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
     /// Levels 0 and 1 use the spinning bullseye island; level 2 stops it, turns it green and starts
     /// the timed ten-cup round.
     /// </summary>
-    public virtual void whichMode(System.Int32 level)
+    public virtual void whichMode(int level)
     {
         if (UnityEngine.PlayerPrefs.GetInt("53") == 1)
         {
@@ -191,8 +167,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
         if (UnityEngine.PlayerPrefs.GetInt("selectedLevel") < 2 && UnityEngine.PlayerPrefs.GetInt("selectedLevel") >= 0)
         {
             this.islandMesh.SendMessage("restartRotate");
-            UnityEngine.GameObject g;
-            g = UnityEngine.GameObject.Find("KegCups");
+            UnityEngine.GameObject g = UnityEngine.GameObject.Find("KegCups");
             if (g != null)
             {
                 // Any cup set left from the ten-cup mode must go before the bullseye modes run.
@@ -205,8 +180,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
         else
         {
             iTween.Stop(this.islandMesh);
-            UnityEngine.Vector3 angles;
-            angles = this.islandMesh.transform.localEulerAngles;
+            UnityEngine.Vector3 angles = this.islandMesh.transform.localEulerAngles;
             // Snaps the stopped island to a fixed heading so cups spawn against the same
             // orientation each time.
             angles.y = 360;
@@ -215,8 +189,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
 
             if (UnityEngine.PlayerPrefs.GetInt("selectedLevel") == 2)
             {
-                UnityEngine.GameObject g;
-                g = UnityEngine.GameObject.Find("KegCups");
+                UnityEngine.GameObject g = UnityEngine.GameObject.Find("KegCups");
 
                 if (g != null)
                 {
@@ -241,8 +214,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
     public virtual void resetKegCups()
     {
         //Destroy kegCups if currently spawned
-        UnityEngine.GameObject g;
-        g = UnityEngine.GameObject.Find("KegCups");
+        UnityEngine.GameObject g = UnityEngine.GameObject.Find("KegCups");
 
         if (g != null)
         {
@@ -263,8 +235,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
 
     public virtual void resetHome()
     {
-        UnityEngine.GameObject g;
-        g = UnityEngine.GameObject.Find("KegCups");
+        UnityEngine.GameObject g = UnityEngine.GameObject.Find("KegCups");
 
         if (g != null)
         {
@@ -293,8 +264,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             // Fires only on reaching exactly level 12, so the achievement is sent once per run.
             if (currentTNTLvl == 12)
             {
-                UnityEngine.GameObject g;
-                g = UnityEngine.GameObject.Find("GameCenterBT");
+                UnityEngine.GameObject g = UnityEngine.GameObject.Find("GameCenterBT");
                 g.SendMessage("Level12");
             }
 
@@ -320,7 +290,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
     }
 
     //Add Points To Scoreboard
-    public virtual System.Collections.IEnumerator receivePoints(System.Int32 recPoints)
+    public virtual System.Collections.IEnumerator receivePoints(int recPoints)
     {
         this.animateTNTLevelTxt();
 
@@ -340,7 +310,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
 
         yield return new UnityEngine.WaitForSeconds(1.2f);
 
-        System.Int32 i = 0;
+        int i = 0;
 
         while (i < recPoints)
         {
@@ -357,16 +327,14 @@ public class pointsCollect : UnityEngine.MonoBehaviour
         // total is past the mark.
         if (this.points >= 25)
         {
-            UnityEngine.GameObject gameCenter2;
-            gameCenter2 = UnityEngine.GameObject.Find("GameCenterBT");
-            gameCenter2.SendMessage("twentyfivepointAchievement");
+            UnityEngine.GameObject gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
+            gameCenter.SendMessage("twentyfivepointAchievement");
         }
 
         if (this.points >= 50)
         {
-            UnityEngine.GameObject gameCenter3;
-            gameCenter3 = UnityEngine.GameObject.Find("GameCenterBT");
-            gameCenter3.SendMessage("fiftyfivepointAchievement");
+            UnityEngine.GameObject gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
+            gameCenter.SendMessage("fiftyfivepointAchievement");
         }
 
         // Compares the scaled value, so only a first bullseye in a streak, worth exactly 5, can
@@ -374,8 +342,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
         if (recPoints == 5 && UnityEngine.PlayerPrefs.GetInt("hitbullseyeacheivement") < 1)
         {
             UnityEngine.PlayerPrefs.SetInt("hitbullseyeacheivement", 1);
-            UnityEngine.GameObject gameCenter;
-            gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
+            UnityEngine.GameObject gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
             gameCenter.SendMessage("bullseyeAchievement");
         }
     }
@@ -393,11 +360,9 @@ public class pointsCollect : UnityEngine.MonoBehaviour
                 UnityEngine.PlayerPrefs.SetInt("highscore", this.points);
             }
 
-            UnityEngine.GameObject gameCenter;
-            gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
+            UnityEngine.GameObject gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
             gameCenter.SendMessage("updateLeaderBoard", this.points);
-            UnityEngine.GameObject highScore;
-            highScore = UnityEngine.GameObject.Find("HighScore");
+            UnityEngine.GameObject highScore = UnityEngine.GameObject.Find("HighScore");
 
             if (highScore != null)
             {
@@ -414,11 +379,9 @@ public class pointsCollect : UnityEngine.MonoBehaviour
                 UnityEngine.PlayerPrefs.SetInt("highscoreTNT", this.points);
             }
 
-            UnityEngine.GameObject gameCenter;
-            gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
+            UnityEngine.GameObject gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
             gameCenter.SendMessage("updateLeaderBoardTNT", this.points);
-            UnityEngine.GameObject highScore;
-            highScore = UnityEngine.GameObject.Find("HighScore");
+            UnityEngine.GameObject highScore = UnityEngine.GameObject.Find("HighScore");
 
             if (highScore != null)
             {
@@ -435,11 +398,9 @@ public class pointsCollect : UnityEngine.MonoBehaviour
                 UnityEngine.PlayerPrefs.SetInt("highscoreFG", this.points);
             }
 
-            UnityEngine.GameObject gameCenter;
-            gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
+            UnityEngine.GameObject gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
             gameCenter.SendMessage("updateLeaderBoardFG", this.points);
-            UnityEngine.GameObject highScore;
-            highScore = UnityEngine.GameObject.Find("HighScore");
+            UnityEngine.GameObject highScore = UnityEngine.GameObject.Find("HighScore");
 
             if (highScore != null)
             {
@@ -449,8 +410,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
         }
 
         this.endPointsTxt.text = this.points.ToString("f0");
-        UnityEngine.UI.Text credits;
-        credits = UnityEngine.GameObject.Find("Credits UI").GetComponent<UnityEngine.UI.Text>();
+        UnityEngine.UI.Text credits = UnityEngine.GameObject.Find("Credits UI").GetComponent<UnityEngine.UI.Text>();
         // Integer division drops the remainder: 23 points with divider 10 and multiplier 2 gives
         // 2*2*2 = 8 credits.
         this.creditEarnedInt = (((this.points / this.creditDivider) ) * multiplier) * 2;
@@ -463,7 +423,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
         }
         else
         {
-            this.creditEarnedInt = (System.Int32)UnityEngine.Mathf.Ceil(this.creditEarnedInt);
+            this.creditEarnedInt = (int)UnityEngine.Mathf.Ceil(this.creditEarnedInt);
         }
 
         if (this.points == 0)
@@ -473,7 +433,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
 
         this.creditsEarned.text = this.creditEarnedInt.ToString("f0");
         yield return new UnityEngine.WaitForSeconds(1.4f);
-        System.Int32 i = 0;
+        int i = 0;
 
         // Runs one extra pass so the last step shows the final total and a remaining count of 0
         // without adding a credit.
@@ -486,8 +446,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             }
 
             credits.text = UnityEngine.PlayerPrefs.GetInt("myCredits").ToString("f0");
-            System.Int32 creditsSubtracted;
-            creditsSubtracted = this.creditEarnedInt - i;
+            int creditsSubtracted = this.creditEarnedInt - i;
             this.creditsEarned.text = creditsSubtracted.ToString("f0");
             yield return new UnityEngine.WaitForSeconds(0.05f);
             ++i;
@@ -517,8 +476,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
         }
         else
         {
-            UnityEngine.GameObject g;
-            g = UnityEngine.GameObject.Find("Main Camera");
+            UnityEngine.GameObject g = UnityEngine.GameObject.Find("Main Camera");
             g.SendMessage("resetPlayer");
         }
     }
@@ -528,10 +486,10 @@ public class pointsCollect : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator endGamePong()
     {
         this.startKegTimer = false;
-        this.min = ((System.Int32)(timecount / 60));
-        this.sec = ((System.Int32)((timecount % 60)));
-        this.fraction = ((System.Int32)((((timecount * 10) % 10))));
-        this.timeUI.text = System.String.Format("{00:00}:{1:00}:{2:00}", min, sec, fraction);
+        this.min = (int)(timecount / 60);
+        this.sec = (int)(timecount % 60);
+        this.fraction = (int)((timecount * 10) % 10);
+        this.timeUI.text = string.Format("{00:00}:{1:00}:{2:00}", min, sec, fraction);
 
         //Check for high score
         if (UnityEngine.PlayerPrefs.GetFloat("BuddyPongHighScore") == 0)
@@ -551,32 +509,25 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             UnityEngine.PlayerPrefs.SetFloat("hiFraction", fraction);
         }
 
-        UnityEngine.GameObject highScore3;
-        highScore3 = UnityEngine.GameObject.Find("TimeHighScore");
+        UnityEngine.GameObject highScore = UnityEngine.GameObject.Find("TimeHighScore");
 
-        if (highScore3 != null)
+        if (highScore != null)
         {
-            highScore3.GetComponent<UnityEngine.UI.Text>().enabled = true;
-            System.String highScoreTimeString;
-            highScoreTimeString = System.String.Format("{00:00}:{1:00}:{2:00}", UnityEngine.PlayerPrefs.GetFloat("hiMin"), UnityEngine.PlayerPrefs.GetFloat("hiSec"), UnityEngine.PlayerPrefs.GetFloat("hiFraction"));
-            highScore3.GetComponent<UnityEngine.UI.Text>().text = "HI " + highScoreTimeString;
+            highScore.GetComponent<UnityEngine.UI.Text>().enabled = true;
+            string highScoreTimeString = string.Format("{00:00}:{1:00}:{2:00}", UnityEngine.PlayerPrefs.GetFloat("hiMin"), UnityEngine.PlayerPrefs.GetFloat("hiSec"), UnityEngine.PlayerPrefs.GetFloat("hiFraction"));
+            highScore.GetComponent<UnityEngine.UI.Text>().text = "HI " + highScoreTimeString;
         }
 
-        UnityEngine.GameObject gameCenter;
-        gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
+        UnityEngine.GameObject gameCenter = UnityEngine.GameObject.Find("GameCenterBT");
         gameCenter.SendMessage("updateLeaderBoardPong", this.timecount);
-        UnityEngine.GameObject ads;
-        ads = UnityEngine.GameObject.Find("Ads_Taltaren");
+        UnityEngine.GameObject ads = UnityEngine.GameObject.Find("Ads_Taltaren");
         ads.SendMessage("autoLoadAd");
-        UnityEngine.GameObject gameOverCanvas;
-        gameOverCanvas = UnityEngine.GameObject.Find("NewGameOverCanvas");
+        UnityEngine.GameObject gameOverCanvas = UnityEngine.GameObject.Find("NewGameOverCanvas");
         gameOverCanvas.GetComponent<UnityEngine.Canvas>().enabled = true;
-        this.endPointsTxt.text = System.String.Format("{00:00}:{1:00}:{2:00}", min, sec, fraction);
-        UnityEngine.GameObject gameOverScript;
-        gameOverScript = UnityEngine.GameObject.Find("Script_Controller");
+        this.endPointsTxt.text = string.Format("{00:00}:{1:00}:{2:00}", min, sec, fraction);
+        UnityEngine.GameObject gameOverScript = UnityEngine.GameObject.Find("Script_Controller");
         gameOverScript.SendMessage("slideMenu1");
-        UnityEngine.UI.Text credits;
-        credits = UnityEngine.GameObject.Find("Credits UI").GetComponent<UnityEngine.UI.Text>();
+        UnityEngine.UI.Text credits = UnityEngine.GameObject.Find("Credits UI").GetComponent<UnityEngine.UI.Text>();
 
         // Bands: under 2 min 100, under 3 min 60, under 4 min 40, under 5 min 30, over 5 min 20,
         // each times the multiplier.
@@ -604,7 +555,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
 
         this.creditsEarned.text = this.creditEarnedInt.ToString("f0");
         yield return new UnityEngine.WaitForSeconds(1.4f);
-        System.Int32 i = 0;
+        int i = 0;
 
         while (i <= this.creditEarnedInt)
         {
@@ -615,8 +566,7 @@ public class pointsCollect : UnityEngine.MonoBehaviour
             }
 
             credits.text = UnityEngine.PlayerPrefs.GetInt("myCredits").ToString("f0");
-            System.Int32 creditsSubtracted;
-            creditsSubtracted = this.creditEarnedInt - i;
+            int creditsSubtracted = this.creditEarnedInt - i;
             this.creditsEarned.text = creditsSubtracted.ToString("f0");
             yield return new UnityEngine.WaitForSeconds(0.05f);
             ++i;

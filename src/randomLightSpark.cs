@@ -7,9 +7,9 @@ using System;
 [Serializable]
 public class randomLightSpark : UnityEngine.MonoBehaviour
 {
-    public System.Single twinklespeed;
+    public float twinklespeed;
 
-    private System.Boolean lightBool;
+    private bool lightBool;
 
     public virtual void Start()
     {

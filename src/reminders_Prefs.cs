@@ -7,11 +7,9 @@ using System;
 [Serializable]
 public class reminders_Prefs : UnityEngine.MonoBehaviour
 {
-    public UnityEngine.GameObject
-        timeleftNotOff;
+    public UnityEngine.GameObject timeleftNotOff;
 
-    public UnityEngine.Light
-        mainLight;
+    public UnityEngine.Light mainLight;
 
     public virtual void Awake()
     {
@@ -67,7 +65,7 @@ public class reminders_Prefs : UnityEngine.MonoBehaviour
     /// Flips the saved setting; the argument is not used. Turning reminders off also sends
     /// CancelAll to the TimeReward object.
     /// </summary>
-    public virtual void notificationsOnOff(System.Int32 notif)
+    public virtual void notificationsOnOff(int notif)
     {
         if (UnityEngine.PlayerPrefs.GetInt("notifications") == 1)
         {

@@ -3,13 +3,12 @@ using System;
 [Serializable]
 public class rotateObj : UnityEngine.MonoBehaviour
 {
-    public System.Single
-        rotateSpeed;
+    public float rotateSpeed;
 
     public virtual void Start()
     {
         // Loops a linear one-turn spin around world Y, one turn per rotateSpeed seconds.
-        iTween.RotateBy(this.gameObject, iTween.Hash(new System.Object[]
+        iTween.RotateBy(this.gameObject, iTween.Hash(new object[]
             {
                 "y", 1,
                 "time", this.rotateSpeed, "looptype", iTween.LoopType.loop, "easeType",
@@ -26,7 +25,7 @@ public class rotateObj : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void restartRotate()
     {
-        iTween.RotateBy(this.gameObject, iTween.Hash(new System.Object[]
+        iTween.RotateBy(this.gameObject, iTween.Hash(new object[]
             {
                 "y", 1, "time", this.rotateSpeed, "looptype",
                 iTween.LoopType.loop, "easeType", iTween.EaseType.linear, "space", "world"

@@ -14,25 +14,25 @@ public class scaleIsland : UnityEngine.MonoBehaviour
     /// <summary>
     /// The string is parsed once per axis, so scaling is always uniform.
     /// </summary>
-    public virtual void adjustScale(System.String thisScale)
+    public virtual void adjustScale(string thisScale)
     {
         this.transform.localScale = new UnityEngine.Vector3(UnityScript.Lang.UnityBuiltins.parseFloat(thisScale), UnityScript.Lang.UnityBuiltins.parseFloat(thisScale), UnityScript.Lang.UnityBuiltins.parseFloat(thisScale));
     }
 
-    public virtual void adjustTimeScale(System.String thisTime)
+    public virtual void adjustTimeScale(string thisTime)
     {
         // Applies game-wide, changing physics and every Time-based wait and timer.
         UnityEngine.Time.timeScale = UnityScript.Lang.UnityBuiltins.parseFloat(thisTime);
     }
 
-    public virtual void adjustPlacement(System.Single Pos)
+    public virtual void adjustPlacement(float Pos)
     {
         UnityEngine.Vector3 position = this.transform.position;
         position.z = Pos;
         this.transform.position = position;
     }
 
-    public virtual void adjustGravity(System.Single Grav)
+    public virtual void adjustGravity(float Grav)
     {
         // Only the vertical gravity changes; the other axes are kept.
         UnityEngine.Vector3 gravity = UnityEngine.Physics.gravity;
@@ -40,7 +40,7 @@ public class scaleIsland : UnityEngine.MonoBehaviour
         UnityEngine.Physics.gravity = gravity;
     }
 
-    public virtual void adjustPlacementY(System.Single PosY)
+    public virtual void adjustPlacementY(float PosY)
     {
         UnityEngine.Vector3 position = this.transform.position;
         position.y = PosY;

@@ -7,8 +7,7 @@ using System;
 [Serializable]
 public class soundPrefs_Shadows : UnityEngine.MonoBehaviour
 {
-    public UnityEngine.Light
-        mainLight;
+    public UnityEngine.Light mainLight;
 
     public virtual void Awake()
     {
@@ -92,7 +91,7 @@ public class soundPrefs_Shadows : UnityEngine.MonoBehaviour
     /// <summary>
     /// 0 means sound on; any other value mutes all audio through the listener.
     /// </summary>
-    public virtual void setVolumePrefs(System.Int32 volume)
+    public virtual void setVolumePrefs(int volume)
     {
         UnityEngine.PlayerPrefs.SetInt("Volume", volume);
 
@@ -109,7 +108,7 @@ public class soundPrefs_Shadows : UnityEngine.MonoBehaviour
     /// <summary>
     /// Flips the saved setting and the light's shadows together; the argument is not used.
     /// </summary>
-    public virtual void shadowsOnOff(System.Int32 shadows)
+    public virtual void shadowsOnOff(int shadows)
     {
         if (UnityEngine.PlayerPrefs.GetInt("Shadows") == 1)
         {

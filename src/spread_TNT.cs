@@ -6,11 +6,9 @@ using System;
 [Serializable]
 public class spread_TNT : UnityEngine.MonoBehaviour
 {
-    public System.Int32
-        triggers;
+    public int triggers;
 
-    public UnityEngine.GameObject
-        tnt;
+    public UnityEngine.GameObject tnt;
 
     public virtual void Start()
     {
