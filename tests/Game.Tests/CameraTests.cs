@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J7: the cameras that follow and switch during a throw.</summary>
+    /// <summary>The cameras that follow and switch during a throw.</summary>
     public class CameraTests
     {
         public CameraTests()

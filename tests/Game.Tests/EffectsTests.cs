@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J8: the sounds and effects of a landing, the goal posts and the small effect scripts.</summary>
+    /// <summary>The sounds and effects of a landing, the goal posts and the small effect scripts.</summary>
     public class EffectsTests : InRoundScene
     {
         public EffectsTests() => mainCamera.SendMessage("adjustWind", "0");

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J10: the free-item give-away on a scene set up the way randomItemGiveAway looks things up.</summary>
+    /// <summary>The free-item give-away on a scene set up the way randomItemGiveAway looks things up.</summary>
     public class GiveAwayTests
     {
         readonly randomItemGiveAway giveAway;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J2-J6 from their start in the example's round scene: scoring, the end of a round, modes, TNT and wind.</summary>
+    /// <summary>The round from its start in the example's round scene: scoring, the end of a round, modes, TNT and wind.</summary>
     public class RoundTests : InRoundScene
     {
         /// <summary>The default flick, without wind, lands near the island's centre.</summary>
@@ -130,7 +130,7 @@ namespace Game.Tests
 
 namespace Game.Tests
 {
-    /// <summary>The rules under J2-J6: zones, streaks, credits, time bands, modes, barrels and wind.</summary>
+    /// <summary>The rules of the round: zones, streaks, credits, time bands, modes, barrels and wind.</summary>
     public class RoundRulesTests : InRoundScene
     {
         pointsCollect score => collect.GetComponent<pointsCollect>();

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J11 scenery, J12 accessories and J13 the play service.</summary>
+    /// <summary>The scenery, the accessories that fly off and the play service.</summary>
     public class SceneryTests
     {
         public SceneryTests() => EngineHost.Reset(echoLog: false);

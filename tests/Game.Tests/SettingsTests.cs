@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J9 Settings: the saved sound, shadow and reminder choices, pause and the island's tuning hooks.</summary>
+    /// <summary>The settings: the saved sound, shadow and reminder choices, pause and the island's tuning hooks.</summary>
     public class SettingsTests
     {
         Light sun;

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J1 with basketballThrow_TouchY in the example's round scene.</summary>
+    /// <summary>Throwing the buddy with basketballThrow_TouchY in the example's round scene.</summary>
     public class ThrowTests : InRoundScene
     {        static Vector2 BodyPixel => Round.PixelOf(Body.transform.position);
 

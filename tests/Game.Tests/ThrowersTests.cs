@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J1 in the other eight throwers, each put on Main Camera of the example's scene instead of basketballThrow_TouchY.</summary>
+    /// <summary>Throwing the buddy with the other eight throwers, each put on Main Camera of the example's scene instead of basketballThrow_TouchY.</summary>
     public class ThrowersTests
     {
         const float YPower = 30000, ZPower = 20000, YClamp = 4;
