@@ -229,8 +229,8 @@ public class basketballThrow : MonoBehaviour
             {
                 // Clearing the drag velocity first means the throw comes only from the forces
                 // added below. Indices 0 to 10 must all be filled by spawnPlayer.
-                ragdoll[0].velocity = Vector3.zero;;
-                ragdoll[1].velocity = Vector3.zero;;
+                ragdoll[0].velocity = Vector3.zero;
+                ragdoll[1].velocity = Vector3.zero;
                 ragdoll[2].velocity = Vector3.zero;
                 ragdoll[3].velocity = Vector3.zero;
                 ragdoll[4].velocity = Vector3.zero;
@@ -329,7 +329,7 @@ public class basketballThrow : MonoBehaviour
     /// </summary>
     public void resetPlayer()
     {
-        transform.localEulerAngles = startRot; ;
+        transform.localEulerAngles = startRot;
         Destroy(mainCharacter);
         spawnPlayer();
         cameraAction.SendMessage("returnCamera");

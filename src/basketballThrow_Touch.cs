@@ -176,9 +176,9 @@ public class basketballThrow_Touch : MonoBehaviour
 	/// </summary>
 	public virtual System.Collections.IEnumerator DragObject(float distance)
 	{
-		float mousez = default(float);
-		float mousey = default(float);
-		float mousex = default(float);
+		float mousez = 0f;
+		float mousey = 0f;
+		float mousex = 0f;
 		float oldDrag = springJoint.connectedBody.drag;
 		float oldAngularDrag = springJoint.connectedBody.angularDrag;
 		// Heavy drag damps swinging while held; the old values are put back after the throw.

@@ -176,7 +176,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 
 	public virtual void Start()
 	{
-		startRot = base.transform.localEulerAngles;
+		startRot = transform.localEulerAngles;
 	}
 
 	public virtual void Update()
@@ -475,7 +475,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 			tntScript.SendMessage("resetTNT");
 		}
 		// Restores the starting rotation, which the look-at camera changes after a throw.
-		base.transform.localEulerAngles = startRot;
+		transform.localEulerAngles = startRot;
 		Destroy(mainCharacter);
 		spawnPlayer();
 		cameraAction.SendMessage("returnCamera");
@@ -492,7 +492,7 @@ public class basketballThrow_TouchY : MonoBehaviour
 		{
 			tntScript.SendMessage("resetTNT");
 		}
-		base.transform.localEulerAngles = startRot;
+		transform.localEulerAngles = startRot;
 		Destroy(mainCharacter);
 		spawnPlayer();
 		cameraAction.SendMessage("returnCamera");

@@ -144,9 +144,9 @@ public class basketballThrow_noSpring : MonoBehaviour
 
 	public virtual IEnumerator DragObject(float distance)
 	{
-	    float mousez = default(float);
-	    float mousey = default(float);
-	    float mousex = default(float);
+	    float mousez = 0f;
+	    float mousey = 0f;
+	    float mousex = 0f;
 
 	    // The ragdoll's own drag is kept here and restored on release, so the heavy drag only
 	    // applies while it is held.

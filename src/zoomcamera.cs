@@ -85,11 +85,11 @@ public class zoomcamera : MonoBehaviour
             cam2.SendMessage("findTarget");
 
             // Range(0, 1) always returns 0, so the first entry is always used.
-            cam2.transform.position = camPosActionRandom[UnityEngine.Random.Range(0, (0 + 1))].position;
+            cam2.transform.position = camPosActionRandom[UnityEngine.Random.Range(0, 1)].position;
             cam2.GetComponent<Camera>().enabled = true;
              // Negative levels override x and z to 30 and 13, keeping only the chosen y.
              if(PlayerPrefs.GetInt("selectedLevel") < 0)
-             cam2.transform.position = new Vector3(30, camPosActionRandom[UnityEngine.Random.Range(0, (0 + 1))].position.y, 13);
+             cam2.transform.position = new Vector3(30, camPosActionRandom[UnityEngine.Random.Range(0, 1)].position.y, 13);
         }
     }
 

@@ -99,7 +99,7 @@ namespace Game.Tests
             EngineHost.Step();
             Assert.Equal(35, follower.transform.position.z, 3);
             Assert.Equal(3, follower.transform.position.y);
-            Assert.Equal(10 * (1f / 60) * 6, follower.transform.position.x, 3);
+            Assert.Equal(10 * EngineHost.FrameTime * 6, follower.transform.position.x, 3);
             Assert.Equal(new Vector3(1, 1, 1), smooth.transform.position);
             Assert.True(Vector3.Dot(action.transform.forward, target.position.normalized) > 0.9999f);
             Assert.Equal(0, pitch.transform.eulerAngles.y, 3);
